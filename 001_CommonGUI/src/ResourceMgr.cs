@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Reflection;
 using System.Resources;
-using CommonUtils;
 
 namespace CommonGUI 
 {

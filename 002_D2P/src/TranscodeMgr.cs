@@ -223,7 +223,7 @@ namespace D2P
         {
             for (int i = 0; i < Items.Count; i++)
             {
-                if (Items[i].Status == ETranscodeStatus.NotReady)
+                if (Items[i].Status == ETranscodeStatus.NotStarted)
                 {
                     Items[i].Start();
                     break;

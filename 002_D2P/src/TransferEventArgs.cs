@@ -8,7 +8,6 @@ namespace D2P
 	using System.ComponentModel.Design.Serialization;
 
 	using CommonGUI;
-	using CommonGUI.Dialogs;
 
 	/// <summary>
 	/// Carries only the ID of the transfer that raised the event, so handlers look the item up in

@@ -180,8 +180,8 @@ namespace D2P
 				//remove callbacks.
 				foreach (ITransfer tc in this.Items)
 				{
-					tc.ProgressHandler -= new CommonUtils.TransferProgressHandler(TransferProgressCallback);
-					tc.CompleteHandler -= new CommonUtils.TransferCompleteHandler(TransferCompleteCallback);
+					tc.ProgressHandler -= new TransferProgressHandler(TransferProgressCallback);
+					tc.CompleteHandler -= new TransferCompleteHandler(TransferCompleteCallback);
 				}
 			}
 		}
@@ -205,8 +205,8 @@ namespace D2P
 				foreach (ITransfer tc in this.Items)
 				{
 					//add callbacks
-					tc.ProgressHandler += new CommonUtils.TransferProgressHandler(TransferProgressCallback);
-					tc.CompleteHandler += new CommonUtils.TransferCompleteHandler(TransferCompleteCallback);
+					tc.ProgressHandler += new TransferProgressHandler(TransferProgressCallback);
+					tc.CompleteHandler += new TransferCompleteHandler(TransferCompleteCallback);
 				}
 				//remove completed
 				ClearCompleted();
@@ -272,8 +272,8 @@ namespace D2P
 			//add the events to the job.
 			if (tc != null)
 			{
-				tc.ProgressHandler += new CommonUtils.TransferProgressHandler(TransferProgressCallback);
-				tc.CompleteHandler += new CommonUtils.TransferCompleteHandler(TransferCompleteCallback);
+				tc.ProgressHandler += new TransferProgressHandler(TransferProgressCallback);
+				tc.CompleteHandler += new TransferCompleteHandler(TransferCompleteCallback);
 			}
 			return tc;
 		}
