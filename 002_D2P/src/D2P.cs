@@ -13,7 +13,6 @@ using System.Xml;
 using System.Reflection;
 using System.Configuration;
 using CommonGUI;
-using CommonUtils;
 using Microsoft.Win32;
 
 namespace D2P

@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 
-using CommonUtils;
 using CommonGUI;
-using CommonGUI.Progress;
 
 namespace D2P
 {

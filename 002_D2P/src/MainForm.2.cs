@@ -6,10 +6,8 @@ using System.Timers;
 using System.Windows.Forms;
 
 using CDDBCONTROLLib;
-using CDDBUICONTROLLib;
 using WMPLib;
 
-using CommonUtils;
 using CommonGUI;
 
 namespace D2P

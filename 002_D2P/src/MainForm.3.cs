@@ -7,7 +7,6 @@ using AxWMPLib;
 using WMPLib;
 using System.Media;
 
-using CommonUtils;
 using CommonGUI;
 
 namespace D2P

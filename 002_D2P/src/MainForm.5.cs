@@ -294,7 +294,7 @@ namespace D2P
                         mediaItem.Runtime = this.sourceDrive.GetTrackLength(i+1);
 
                         // verify destination drive has enough room for all selected tracks
-                        long estFileSize = this.EstimatedFileSize( mediaItem );
+                        long estFileSize = EstimatedFileSize( mediaItem );
                         totalEstFileSize += estFileSize;
                         requiredFreeSpace += estFileSize;
                         // Tracks are queued in list order until the running estimate exceeds the

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 
 using WMPLib;
 using AxWMPLib;
-using Autoproxy;
 using Microsoft.Win32;
 
 using CommonGUI;
