@@ -658,7 +658,7 @@ namespace D2P
             {
                 ctrl.CausesValidation = true;
                 ctrl.Focus();
-                bool allValidationSucceeded = this.Validate();
+                bool allValidationSucceeded = this.ValidateChildren();
                 if (!allValidationSucceeded)
                 {
                     // The form is still open and the user will try again to enter the correct value
