@@ -102,9 +102,12 @@ namespace CommonGUI
 			buttons.Controls.Add(button);
 		}
 
+		/// <summary>
+		/// A page is fetched once the control is shown, so a hidden window asks no server.
+		/// </summary>
 		void Show(string url)
 		{
-			if (url == "")
+			if (url == "" || !Visible)
 			{
 				return;
 			}
@@ -124,6 +127,12 @@ namespace CommonGUI
 				client.Dispose();
 			};
 			client.DownloadStringAsync(new Uri(url));
+		}
+
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			Show(NavigationURL);
 		}
 
 		/// <summary>
