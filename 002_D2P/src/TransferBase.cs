@@ -454,14 +454,16 @@ namespace D2P
       {
         // Fields are used instead of the properties so that cleanup never opens a new stream. The
         // path is cleared so a repeated call deletes nothing.
+        string path = destFilePath; // cleared before the stream is closed, so the copy thread can't create the file again
+        destFilePath = null;
         if (destStream != null)
         {
           destStream.Close();
           destStream = null;
         }
-        if (destFilePath != null)
+        if (path != null)
         {
-          File.Delete(destFilePath);
+          File.Delete(path);
           destFilePath = null;
         }
       }

@@ -1,1 +1,0 @@
-namespace Sony.MediaSoftware.CommonUtils { }
