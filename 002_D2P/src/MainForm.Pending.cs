@@ -1,0 +1,61 @@
+// TEMPORARY, removed once every part has landed. Declarations of every MainForm member the first commit calls and no part
+// holds (GAPS.md 3.2), so that the parts can be written side by side. Each part deletes from here every member
+// you implement, and this file once it is empty.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using CommonGUI;
+
+namespace D2P
+{
+	public partial class MainForm
+	{
+		// --- start / window (issue 4, 10) ---
+		public MainForm() { throw new NotImplementedException(); }
+		[STAThread] static void Main() { throw new NotImplementedException(); }
+		private void MainForm_Load(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void MainForm_MouseDown(object sender, MouseEventArgs e) { throw new NotImplementedException(); }
+		private void MainForm_Resize(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void MainForm_SizeChanged(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void MainForm_LocationChanged(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void DoFormResizeBasedOnDragPoint(Point p, ref Rectangle r) { throw new NotImplementedException(); }
+		private void listView_Layout(object sender, LayoutEventArgs e) { throw new NotImplementedException(); }
+		private void listView_Resize(object sender, EventArgs e) { throw new NotImplementedException(); }
+		// --- preview (issue 8) ---
+		private void playButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void stopButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void StopAllPlayback() { throw new NotImplementedException(); }
+		private void fileListView_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException(); }
+		// --- source and track list (issue 5) ---
+		private void UpdateSource() { throw new NotImplementedException(); }
+		private void UpdateSourceAsync() { throw new NotImplementedException(); }
+		private void SelectSource() { throw new NotImplementedException(); }
+		private void addButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void ImportAllFilesAndFolders(string[] paths) { throw new NotImplementedException(); }
+		private void UpdateFileListView() { throw new NotImplementedException(); }
+		private void UpdateFileListView(bool newcontents) { throw new NotImplementedException(); }
+		private void UpdateFileListViewAsync() { throw new NotImplementedException(); }
+		private void UpdateSelectedStatus(ref MediaItemCollection items, ref SNListView listView, SNButton statusButton) { throw new NotImplementedException(); }
+		private void UpdateButtonStates() { throw new NotImplementedException(); }
+		internal static long EstimatedFileSize(MediaItem mediaItem) { throw new NotImplementedException(); }
+		private void fileListView_ColumnClickedEvent(object source, ClickEventArgs e) { throw new NotImplementedException(); }
+		private void fileListView_SelectedIndexChanged(object source, ClickEventArgs e) { throw new NotImplementedException(); }
+		private void fileListView_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+		// --- CD (issue 7) ---
+		private void cddbResubmitButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+		// --- transfer and phone list (issue 6) ---
+		private void UpdateTransferListView() { throw new NotImplementedException(); }
+		private void UpdateTransferListViewAsync() { throw new NotImplementedException(); }
+		private void createFolderButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void transferListView_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void transferListView_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void transferListView_ColumnClickedEvent(object source, ClickEventArgs e) { throw new NotImplementedException(); }
+		private void transferListView_SelectedIndexChanged(object source, ClickEventArgs e) { throw new NotImplementedException(); }
+		private void transferListView_ItemChangedEvent(object source, ChangedEventArgs e) { throw new NotImplementedException(); }
+		// Handlers of the managers' static events (subscribed in the constructor; written by the transfer work)
+		private void TranscodeMgr_Changed(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void TranscodeMgr_Completed(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void TransferMgr_Changed(object sender, EventArgs e) { throw new NotImplementedException(); }
+		private void TransferMgr_Completed(object sender, EventArgs e) { throw new NotImplementedException(); }
+	}
+}
