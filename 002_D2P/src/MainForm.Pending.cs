@@ -27,22 +27,7 @@ namespace D2P
 		private void StopAllPlayback() { throw new NotImplementedException(); }
 		private void fileListView_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException(); }
 		// --- source and track list (issue 5) ---
-		private void UpdateSource() { throw new NotImplementedException(); }
-		private void UpdateSourceAsync() { throw new NotImplementedException(); }
-		private void SelectSource() { throw new NotImplementedException(); }
-		private void addButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void ImportAllFilesAndFolders(string[] paths) { throw new NotImplementedException(); }
-		private void UpdateFileListView() { throw new NotImplementedException(); }
-		private void UpdateFileListView(bool newcontents) { throw new NotImplementedException(); }
-		private void UpdateFileListViewAsync() { throw new NotImplementedException(); }
-		private void UpdateSelectedStatus(ref MediaItemCollection items, ref SNListView listView, SNButton statusButton) { throw new NotImplementedException(); }
-		private void UpdateButtonStates() { throw new NotImplementedException(); }
-		internal static long EstimatedFileSize(MediaItem mediaItem) { throw new NotImplementedException(); }
-		private void fileListView_ColumnClickedEvent(object source, ClickEventArgs e) { throw new NotImplementedException(); }
-		private void fileListView_SelectedIndexChanged(object source, ClickEventArgs e) { throw new NotImplementedException(); }
-		private void fileListView_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
 		// --- CD (issue 7) ---
-		private void cddbResubmitButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
 		// --- transfer and phone list (issue 6) ---
 		private void UpdateTransferListView() { throw new NotImplementedException(); }
 		private void UpdateTransferListViewAsync() { throw new NotImplementedException(); }
