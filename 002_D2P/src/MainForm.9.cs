@@ -32,12 +32,13 @@ namespace D2P
 			}
 			bool ripMode = RipCDMode();
 
-			// Nothing to do while a disc is ripped, or while the disc looked up last is still there
+			// Nothing to do while a disc is ripped, or while the disc looked up last is still in the
+			// drive shown (an empty sourcePath asks for the drives to be looked at again)
 			if (ripMode && RippingOrTransfering())
 			{
 				return;
 			}
-			if (ripMode && lastMusicSource == EMusicSource.CDAudio && sourceDrive != null)
+			if (ripMode && lastMusicSource == EMusicSource.CDAudio && sourceDrive != null && !string.IsNullOrEmpty(sourcePath))
 			{
 				sourceDrive.Refresh();
 				if (cddbTocStrLast != "" && sourceDrive.Toc == cddbTocStrLast)
@@ -116,12 +117,12 @@ namespace D2P
 		/// <summary>
 		/// Points the folder tree at path ("" for this computer's drives, of which Audio CD mode
 		/// keeps the CD drives), keeps it as sourcePath and watches it; a selection the new tree
-		/// also holds stays selected.
+		/// also holds stays selected. In Audio CD mode the source is the drive then selected.
 		/// </summary>
 		private void SetSourceFolder(string path)
 		{
 			string selected = sourceFolderView.SelectedFolder;
-			sourcePath = path;
+			sourcePath = RipCDMode() ? "" : path;
 			sourceFolderView.RootFolder = path;
 			if (RipCDMode())
 			{
