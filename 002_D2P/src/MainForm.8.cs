@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using AxWMPLib;
 using WMPLib;
 using CDDBCONTROLLib;
+using Sony.MediaSoftware.CommonUtils;
 
 using CommonGUI;
 
