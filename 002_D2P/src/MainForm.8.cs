@@ -24,7 +24,7 @@ namespace D2P
 	public partial class MainForm : System.Windows.Forms.Form
 	{
 		// Narrowest width the stretching first column of a list is given
-		const int MinStretchColumnWidth		= 100;
+		const int MinStretchColumnWidth		= 150;
 
 		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
 		static extern int RegisterWindowMessage(string message);
@@ -96,6 +96,9 @@ namespace D2P
 			}
 
 			appConfigSettings = (NameValueCollection)ConfigurationSettings.GetConfig(ResourceMgr.String("AppConfigSettings"));
+			// Twice: a splitter position is held within the window size in force, and the settings
+			// restore the window size after the splitters.
+			LoadConfigSettings(appConfigSettings);
 			LoadConfigSettings(appConfigSettings);
 			UpdateBitRate(bitRateIndexTransfer);
 
@@ -140,6 +143,8 @@ namespace D2P
 			InitFileList();
 			InitTransferList();
 			InitTransferPath();
+			fileListView.PerformLayout();
+			transferListView.PerformLayout();
 
 			notifications.RegisterChangeNotify(Handle, ShellNotifications.SHCNE.SHCNE_MEDIAINSERTED | ShellNotifications.SHCNE.SHCNE_MEDIAREMOVED |
 				ShellNotifications.SHCNE.SHCNE_DRIVEADD | ShellNotifications.SHCNE.SHCNE_DRIVEREMOVED);
