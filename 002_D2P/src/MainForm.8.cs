@@ -96,9 +96,6 @@ namespace D2P
 			}
 
 			appConfigSettings = (NameValueCollection)ConfigurationSettings.GetConfig(ResourceMgr.String("AppConfigSettings"));
-			// Twice: a splitter position is held within the window size in force, and the settings
-			// restore the window size after the splitters.
-			LoadConfigSettings(appConfigSettings);
 			LoadConfigSettings(appConfigSettings);
 			UpdateBitRate(bitRateIndexTransfer);
 
@@ -181,6 +178,10 @@ namespace D2P
 				Close();
 				return;
 			}
+
+			// Once more now that the window is laid out: a splitter position is held within the
+			// room the window has at the time (the settings set it before the window size).
+			LoadConfigSettings(appConfigSettings);
 
 			SetupCDDBOptions();
 			postStartupTimer.Start();
