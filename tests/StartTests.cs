@@ -1,0 +1,234 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CommonGUI;
+using Microsoft.Win32;
+using NUnit.Framework;
+
+namespace D2P.Tests
+{
+	/// <summary>
+	/// The start as D2P.exe runs it: each start in an application domain of its own whose settings
+	/// file is a copy of D2P.exe.config, with the registration check, and what a close saves there
+	/// read back by the next start.
+	/// </summary>
+	[TestFixture, Apartment(ApartmentState.STA)]
+	public class StartTests
+	{
+		const string Key = @"Software\Sony Calvalin\Disc2Phone";
+		const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+		string config;
+
+		[SetUp]
+		public void CopySettings()
+		{
+			config = Path.GetTempFileName();
+			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(StartTests).Assembly.Location), "D2P.exe.config"), config, true);
+		}
+
+		[TearDown]
+		public void DeleteSettings()
+		{
+			File.Delete(config);
+		}
+
+		/// <summary>Runs body as a start of the program with the settings file config; returns the "result" it leaves.</summary>
+		public static string InProgram(string config, CrossAppDomainDelegate body)
+		{
+			AppDomainSetup setup = new AppDomainSetup();
+			setup.ApplicationBase = Path.GetDirectoryName(typeof(StartTests).Assembly.Location);
+			setup.ConfigurationFile = config;
+			AppDomain domain = AppDomain.CreateDomain("D2P", null, setup);
+			try
+			{
+				domain.DoCallBack(AsEntry);
+				domain.DoCallBack(body);
+				return (string)domain.GetData("result");
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+			}
+		}
+
+		static void AsEntry()
+		{
+			// ResourceMgr.Main reads the entry assembly's resources; under the test host there is none
+			typeof(ResourceMgr).GetField("entryMgr", BindingFlags.NonPublic | BindingFlags.Static)
+				.SetValue(null, new ResourceMgr("Resources", typeof(MainForm).Assembly));
+		}
+
+		/// <summary>Registered or not, as the registration dialog would have left it; returns the value it replaced.</summary>
+		public static object SetRegistered(bool registered)
+		{
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(Key))
+			{
+				object old = k.GetValue("key1");
+				if (registered)
+				{
+					object helper = Activator.CreateInstance(typeof(RegForm).GetNestedType("RegHelper", BindingFlags.NonPublic));
+					k.SetValue("key1", helper.GetType().GetMethod("ValidCode").Invoke(helper, null));
+				}
+				else
+				{
+					k.DeleteValue("key1", false);
+				}
+				return old;
+			}
+		}
+
+		public static void RestoreRegistered(object old)
+		{
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(Key))
+			{
+				if (old != null)
+					k.SetValue("key1", old);
+				else
+					k.DeleteValue("key1", false);
+			}
+		}
+
+		public static T Field<T>(object o, string name)
+		{
+			return (T)typeof(MainForm).GetField(name, Private).GetValue(o);
+		}
+
+		public static void Call(MainForm form, string name, params object[] args)
+		{
+			typeof(MainForm).GetMethod(name, Private).Invoke(form, args);
+		}
+
+		static void Result(string s)
+		{
+			AppDomain.CurrentDomain.SetData("result", s);
+		}
+
+		/// <summary>
+		/// Runs the program's window; a user answers the registration dialog if it comes and closes
+		/// the main window once it shows. Tells whether the dialog came and the window showed.
+		/// </summary>
+		static string Run(Action<Form> user)
+		{
+			MainForm form = new MainForm();
+			RegForm regForm = Field<RegForm>(form, "regForm");
+			bool asked = false, shown = false;
+			int ticks = 0;
+			form.Shown += delegate { shown = form.Visible; form.Close(); };
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				if (regForm.Visible)
+				{
+					asked = true;
+					user(regForm);
+				}
+				if (++ticks > 300)
+					Application.Exit();
+			};
+			timer.Start();
+			Application.Run(form);
+			timer.Dispose();
+			return string.Format("asked={0} shown={1} closed={2}", asked, shown, form.IsDisposed);
+		}
+
+		static void Starts()
+		{
+			object old = SetRegistered(false);
+			try
+			{
+				string cancel = Run(delegate(Form f) { ((Button)f.Controls["buttonCancel"]).PerformClick(); });
+				string attempts = Run(delegate(Form f)
+				{
+					f.Controls["textBoxEmail"].Text = "someone@example.com";
+					((Button)f.Controls["buttonRegister"]).PerformClick();
+				});
+				SetRegistered(true);
+				Result(cancel + "; " + attempts + "; " + Run(delegate(Form f) { ((Button)f.Controls["buttonCancel"]).PerformClick(); }));
+			}
+			finally
+			{
+				RestoreRegistered(old);
+			}
+		}
+
+		[Test]
+		public void RegistrationComesFirst()
+		{
+			Assert.AreEqual("asked=True shown=False closed=True; asked=True shown=True closed=True; asked=False shown=True closed=True",
+				InProgram(config, Starts));
+		}
+
+		/// <summary>A registered start of the window, shown.</summary>
+		public static MainForm Shown()
+		{
+			MainForm form = new MainForm();
+			form.Show();
+			return form;
+		}
+
+		static void Mouse(MainForm form, string handler, Point screen)
+		{
+			Cursor.Position = screen;
+			Call(form, handler, form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+		}
+
+		static string Kept(MainForm form)
+		{
+			return string.Format("{0} {1} {2} {3}", Field<Control>(form, "bitRateButton").Text,
+				Field<Splitter>(form, "sourceSplitter").SplitPosition, Field<Splitter>(form, "transferSplitter").SplitPosition, form.Size);
+		}
+
+		static void ChangeAndClose()
+		{
+			MainForm form = Shown();
+			ContextMenu bitrateMenu = Field<ContextMenu>(form, "bitrateMenu");
+			Call(form, "bitrateMenuItem_Click", bitrateMenu.MenuItems[4], EventArgs.Empty);
+
+			// The size grip dragged 100 right and 30 down, then maximised and restored
+			Size size = form.Size;
+			Control grip = Field<Control>(form, "sizeButton");
+			Point p = grip.PointToScreen(new Point(grip.Width / 2, grip.Height / 2));
+			Mouse(form, "MainForm_MouseMove", p);
+			Mouse(form, "MainForm_MouseDown", p);
+			Mouse(form, "MainForm_MouseMove", p + new Size(100, 30));
+			Mouse(form, "MainForm_MouseUp", p + new Size(100, 30));
+			bool grown = form.Size == size + new Size(100, 30);
+			Call(form, "maxButton_Click", form, EventArgs.Empty);
+			bool filled = form.Bounds == Screen.FromControl(form).WorkingArea;
+			Call(form, "maxButton_Click", form, EventArgs.Empty);
+
+			// A phone pane wider than the window's first size leaves room for
+			Field<Splitter>(form, "sourceSplitter").SplitPosition = 280;
+			Field<Splitter>(form, "transferSplitter").SplitPosition = 400;
+			Result(string.Format("grown={0} filled={1} {2}", grown, filled, Kept(form)));
+			form.Close();
+		}
+
+		static void Restarted()
+		{
+			MainForm form = Shown();
+			Result(Kept(form));
+			form.Close();
+		}
+
+		[Test]
+		public void SettingsKeptFromCloseToStart()
+		{
+			object old = SetRegistered(true);
+			try
+			{
+				string before = InProgram(config, ChangeAndClose);
+				StringAssert.StartsWith("grown=True filled=True 192 kbps 280 400 ", before);
+				Assert.AreEqual(before.Substring("grown=True filled=True ".Length), InProgram(config, Restarted));
+			}
+			finally
+			{
+				RestoreRegistered(old);
+			}
+		}
+	}
+}
