@@ -11,21 +11,7 @@ namespace D2P
 	public partial class MainForm
 	{
 		// --- start / window (issue 4, 10) ---
-		public MainForm() { throw new NotImplementedException(); }
-		[STAThread] static void Main() { throw new NotImplementedException(); }
-		private void MainForm_Load(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void MainForm_MouseDown(object sender, MouseEventArgs e) { throw new NotImplementedException(); }
-		private void MainForm_Resize(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void MainForm_SizeChanged(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void MainForm_LocationChanged(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void DoFormResizeBasedOnDragPoint(Point p, ref Rectangle r) { throw new NotImplementedException(); }
-		private void listView_Layout(object sender, LayoutEventArgs e) { throw new NotImplementedException(); }
-		private void listView_Resize(object sender, EventArgs e) { throw new NotImplementedException(); }
 		// --- preview (issue 8) ---
-		private void playButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void stopButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void StopAllPlayback() { throw new NotImplementedException(); }
-		private void fileListView_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException(); }
 		// --- source and track list (issue 5) ---
 		private void UpdateSource() { throw new NotImplementedException(); }
 		private void UpdateSourceAsync() { throw new NotImplementedException(); }
