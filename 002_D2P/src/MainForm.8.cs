@@ -32,7 +32,7 @@ namespace D2P
 		[STAThread]
 		static void Main()
 		{
-			NameValueCollection settings = (NameValueCollection)ConfigurationSettings.GetConfig("AppConfigSettings");
+			NameValueCollection settings = (NameValueCollection)ConfigurationSettings.GetConfig(ResourceMgr.String("AppConfigSettings"));
 			if (Convert.ToBoolean(settings["useRegionalOptionsForUICulture"]))
 			{
 				Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
