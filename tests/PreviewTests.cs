@@ -58,7 +58,6 @@ namespace D2P.Tests
 		{
 			string config = Path.GetTempFileName();
 			File.Copy(Path.Combine(Path.GetDirectoryName(typeof(PreviewTests).Assembly.Location), "D2P.exe.config"), config, true);
-			object old = StartTests.SetRegistered(true);
 			try
 			{
 				Assert.AreEqual("a.mp3 wmppsPlaying row=a play=False stop=True; a.mp3 wmppsStopped row=none play=True stop=False; "
@@ -67,7 +66,6 @@ namespace D2P.Tests
 			}
 			finally
 			{
-				StartTests.RestoreRegistered(old);
 				File.Delete(config);
 			}
 		}

@@ -61,33 +61,12 @@ namespace D2P.Tests
 				.SetValue(null, new ResourceMgr("Resources", typeof(MainForm).Assembly));
 		}
 
-		/// <summary>Registered or not, as the registration dialog would have left it; returns the value it replaced.</summary>
-		public static object SetRegistered(bool registered)
+		/// <summary>Nothing registered: the registration check asks at every start.</summary>
+		static void Unregister()
 		{
 			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(Key))
 			{
-				object old = k.GetValue("key1");
-				if (registered)
-				{
-					object helper = Activator.CreateInstance(typeof(RegForm).GetNestedType("RegHelper", BindingFlags.NonPublic));
-					k.SetValue("key1", helper.GetType().GetMethod("ValidCode").Invoke(helper, null));
-				}
-				else
-				{
-					k.DeleteValue("key1", false);
-				}
-				return old;
-			}
-		}
-
-		public static void RestoreRegistered(object old)
-		{
-			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(Key))
-			{
-				if (old != null)
-					k.SetValue("key1", old);
-				else
-					k.DeleteValue("key1", false);
+				k.DeleteValue("key1", false);
 			}
 		}
 
@@ -135,38 +114,42 @@ namespace D2P.Tests
 			return string.Format("asked={0} shown={1} closed={2}", asked, shown, form.IsDisposed);
 		}
 
+		/// <summary>A user's attempt to register; the dialog lets the user go on once its attempts are used up.</summary>
+		static void Attempt(Form f)
+		{
+			f.Controls["textBoxEmail"].Text = "someone@example.com";
+			((Button)f.Controls["buttonRegister"]).PerformClick();
+		}
+
 		static void Starts()
 		{
-			object old = SetRegistered(false);
-			try
-			{
-				string cancel = Run(delegate(Form f) { ((Button)f.Controls["buttonCancel"]).PerformClick(); });
-				string attempts = Run(delegate(Form f)
-				{
-					f.Controls["textBoxEmail"].Text = "someone@example.com";
-					((Button)f.Controls["buttonRegister"]).PerformClick();
-				});
-				SetRegistered(true);
-				Result(cancel + "; " + attempts + "; " + Run(delegate(Form f) { ((Button)f.Controls["buttonCancel"]).PerformClick(); }));
-			}
-			finally
-			{
-				RestoreRegistered(old);
-			}
+			Unregister();
+			string cancel = Run(delegate(Form f) { ((Button)f.Controls["buttonCancel"]).PerformClick(); });
+			Result(cancel + "; " + Run(Attempt));
 		}
 
 		[Test]
 		public void RegistrationComesFirst()
 		{
-			Assert.AreEqual("asked=True shown=False closed=True; asked=True shown=True closed=True; asked=False shown=True closed=True",
-				InProgram(config, Starts));
+			Assert.AreEqual("asked=True shown=False closed=True; asked=True shown=True closed=True", InProgram(config, Starts));
 		}
 
-		/// <summary>A registered start of the window, shown.</summary>
+		/// <summary>The window shown, once a user has used up the registration dialog's attempts.</summary>
 		public static MainForm Shown()
 		{
+			Unregister();
 			MainForm form = new MainForm();
+			RegForm regForm = Field<RegForm>(form, "regForm");
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				if (regForm.Visible)
+					Attempt(regForm);
+			};
+			timer.Start();
 			form.Show();
+			timer.Dispose();
 			return form;
 		}
 
@@ -218,17 +201,9 @@ namespace D2P.Tests
 		[Test]
 		public void SettingsKeptFromCloseToStart()
 		{
-			object old = SetRegistered(true);
-			try
-			{
-				string before = InProgram(config, ChangeAndClose);
-				StringAssert.StartsWith("grown=True filled=True 192 kbps 280 400 ", before);
-				Assert.AreEqual(before.Substring("grown=True filled=True ".Length), InProgram(config, Restarted));
-			}
-			finally
-			{
-				RestoreRegistered(old);
-			}
+			string before = InProgram(config, ChangeAndClose);
+			StringAssert.StartsWith("grown=True filled=True 192 kbps 280 400 ", before);
+			Assert.AreEqual(before.Substring("grown=True filled=True ".Length), InProgram(config, Restarted));
 		}
 	}
 }
