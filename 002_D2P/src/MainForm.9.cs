@@ -580,7 +580,7 @@ namespace D2P
 			createFolderButton.Enabled = !busy && phone;
 			destRemoveButton.Enabled = !busy && phone && transferListView.SelectedItems.Count > 0;
 			destRemoveAllButton.Enabled = !busy && phone;
-			optionsButton.Enabled = idle;
+			optionsButton.Enabled = optionsInactiveButton.Enabled = idle;
 		}
 
 		// Audio CD ------------------------------------------------------------
