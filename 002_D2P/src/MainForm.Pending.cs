@@ -44,18 +44,5 @@ namespace D2P
 		// --- CD (issue 7) ---
 		private void cddbResubmitButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
 		// --- transfer and phone list (issue 6) ---
-		private void UpdateTransferListView() { throw new NotImplementedException(); }
-		private void UpdateTransferListViewAsync() { throw new NotImplementedException(); }
-		private void createFolderButton_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void transferListView_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void transferListView_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void transferListView_ColumnClickedEvent(object source, ClickEventArgs e) { throw new NotImplementedException(); }
-		private void transferListView_SelectedIndexChanged(object source, ClickEventArgs e) { throw new NotImplementedException(); }
-		private void transferListView_ItemChangedEvent(object source, ChangedEventArgs e) { throw new NotImplementedException(); }
-		// Handlers of the managers' static events (subscribed in the constructor; written by the transfer work)
-		private void TranscodeMgr_Changed(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void TranscodeMgr_Completed(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void TransferMgr_Changed(object sender, EventArgs e) { throw new NotImplementedException(); }
-		private void TransferMgr_Completed(object sender, EventArgs e) { throw new NotImplementedException(); }
 	}
 }

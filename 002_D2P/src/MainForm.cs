@@ -650,7 +650,7 @@ namespace D2P {
 			foreach (string drive in allDrives) {
 				// A: and B: are skipped. Drives with no free space are left out, so a full card
 				// never appears as a destination.
-				if (drive[0] > 'B'
+				if ((drive[0] > 'B' || drive[0] == '/')
 					&& Sony.MediaSoftware.CommonUtils.Win32CD.GetDriveType (drive) == Sony.MediaSoftware.CommonUtils.Win32CD.DriveTypes.DRIVE_REMOVABLE
 					&& Directory.Exists (drive)
 					&& Sony.MediaSoftware.CommonUtils.FileTools.DriveFreeSpace (drive) > 0)
