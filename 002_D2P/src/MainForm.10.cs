@@ -53,14 +53,32 @@ namespace D2P
 				}
 
 				WatchTransferFolder(true);
-				transferTargetLabel.Text = transferPath;
-				transferStatus.Text = string.Format(ResourceMgr.Main.Localized("{0:#,0} MB free"), FileTools.DriveFreeSpace(transferPath) / (1024 * 1024));
 			}
-			else
+			transferTargetLabel.Text = transferPath != null ? FolderPathTail(transferPath) : "";
+			UpdateTransferStatus();
+		}
+
+		/// <summary>
+		/// The status under the phone list: how many of its entries are selected and their size, or
+		/// with no selection all of them.
+		/// </summary>
+		void UpdateTransferStatus()
+		{
+			long totalSize = 0, selectedSize = 0;
+			int selected = 0;
+			foreach (SNItem row in transferListView.Items)
 			{
-				transferTargetLabel.Text = "";
-				transferStatus.Text = ResourceMgr.Main.Localized("No target device found. Please insert memory stick or connect phone via USB.");
+				long size = ((MediaFile)row.Tag).Size;
+				totalSize += size;
+				if (row.Selected)
+				{
+					selected++;
+					selectedSize += size;
+				}
 			}
+			transferStatus.Text = selected > 0 ?
+				string.Format(selectedFilesFormatStr, selected, transferListView.Items.Count, selectedSize / 1048576.0) :
+				string.Format(allFilesFormatStr, transferListView.Items.Count, totalSize / 1048576.0);
 		}
 
 		/// <summary>
@@ -151,6 +169,7 @@ namespace D2P
 
 		private void transferListView_SelectedIndexChanged(object source, ClickEventArgs e)
 		{
+			UpdateTransferStatus();
 			UpdateButtonStates();
 		}
 
