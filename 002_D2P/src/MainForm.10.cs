@@ -21,6 +21,8 @@ namespace D2P
 			WatchTransferFolder(false);
 			transferListView.Items.Clear();
 			transferFiles = new MediaFile[0];
+			// No row is selected any more
+			destRemoveButton.Enabled = false;
 
 			if (HaveValidTransferPath())
 			{
@@ -220,26 +222,14 @@ namespace D2P
 			}
 		}
 
-		/// <summary>
-		/// A finished re-encode is queued for copying to the phone's music folder, under the name the
-		/// track gets there; a failed one shows why.
-		/// </summary>
 		void TranscodeCompleted(TranscodeEventArgs te)
 		{
 			ITranscode tc = transcodeMgr.Items[te.TranscodeID];
-			MediaItem mi = tc == null ? null : FindRow(tc.ID).Tag as MediaItem;
-			if (mi != null && tc.Status == ETranscodeStatus.Completed)
-			{
-				string destFilePath = CreateTransferFilePath(mi, Path.Combine(transferPathRoot, defaultPathForPhoneFiles), CreateMediaFileName(mi));
-				transferMgr.Add(tc.ID, tc.DestinationFilePath, destFilePath);
-				transferMgr.StartTopJob();
-				ShowJobState(tc.ID, string.Format(ResourceMgr.Main.Localized("Transferring {0}%"), 0));
-			}
-			else if (tc != null && tc.Status == ETranscodeStatus.ErrorAbort)
+			if (tc != null && tc.Status == ETranscodeStatus.ErrorAbort)
 			{
 				ShowJobState(tc.ID, tc.ErrorMessage);
 			}
-			EndTransferWhenDone();
+			TransferNext();
 		}
 
 		void TransferChanged(TransferEventArgs te)
@@ -262,7 +252,7 @@ namespace D2P
 			{
 				ShowJobState(tf.ID, tf.ErrorMessage);
 			}
-			EndTransferWhenDone();
+			TransferNext();
 		}
 
 		/// <summary>
@@ -292,20 +282,26 @@ namespace D2P
 		}
 
 		/// <summary>
-		/// Once no job is waiting or running, empties both queues, removes the re-encoded temp files
-		/// that are not kept and brings the lists, labels and buttons back to idle; the rows of failed
-		/// tracks keep their error.
+		/// Queues the copy of every finished re-encode to the phone's music folder, under the name
+		/// the track gets there. Once no job waits or runs, empties both queues, removes the
+		/// re-encoded temp files that are not kept and brings the lists, labels and buttons back to
+		/// idle; the rows of failed tracks keep their error.
 		/// </summary>
-		void EndTransferWhenDone()
+		void TransferNext()
 		{
+			bool busy = false;
 			Hashtable errors = new Hashtable();
 			for (int i = 0; i < transcodeMgr.Items.Count; i++)
 			{
 				ITranscode tc = transcodeMgr.Items[i];
-				if (tc.Status == ETranscodeStatus.NotStarted || tc.Status == ETranscodeStatus.Inprogress)
+				MediaItem mi = FindRow(tc.ID).Tag as MediaItem;
+				if (tc.Status == ETranscodeStatus.Completed && mi != null && transferMgr.Items.FindByID(tc.ID) < 0)
 				{
-					return;
+					transferMgr.Add(tc.ID, tc.DestinationFilePath, CreateTransferFilePath(mi, Path.Combine(transferPathRoot, defaultPathForPhoneFiles), CreateMediaFileName(mi)));
+					transferMgr.StartTopJob();
+					ShowJobState(tc.ID, string.Format(ResourceMgr.Main.Localized("Transferring {0}%"), 0));
 				}
+				busy |= tc.Status == ETranscodeStatus.NotStarted || tc.Status == ETranscodeStatus.Inprogress;
 				if (tc.Status == ETranscodeStatus.ErrorAbort)
 				{
 					errors[tc.ID] = tc.ErrorMessage;
@@ -314,16 +310,13 @@ namespace D2P
 			for (int i = 0; i < transferMgr.Items.Count; i++)
 			{
 				ITransfer tf = transferMgr.Items[i];
-				if (tf.Status == ETransferStatus.NotStarted || tf.Status == ETransferStatus.Inprogress)
-				{
-					return;
-				}
+				busy |= tf.Status == ETransferStatus.NotStarted || tf.Status == ETransferStatus.Inprogress;
 				if (tf.Status == ETransferStatus.ErrorAbort)
 				{
 					errors[tf.ID] = tf.ErrorMessage;
 				}
 			}
-			if (!RippingOrTransfering())
+			if (busy || !RippingOrTransfering())
 			{
 				return;
 			}

@@ -451,9 +451,9 @@ namespace D2P
 					thread.Name = this.GetType().Name+" "+this.Name;
 					try
 					{
-						thread.Start();
 						thread.IsBackground = true;	
 						thread.Priority = ThreadPriority.BelowNormal;
+						thread.Start();
 					}
 					//if thread has already aborted or completed
 					catch(System.Threading.ThreadStateException)

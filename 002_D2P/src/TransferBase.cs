@@ -499,11 +499,11 @@ namespace D2P
         thread.Name = this.GetType().Name + " " + Name;
         try
         {
-          // IsBackground and Priority are set after Start. If the thread has already ended they
-          // throw ThreadStateException, which is ignored.
-          thread.Start();
+          // IsBackground and Priority are set before Start: Mono ends the process when the
+          // priority of a thread that has already ended is set.
           thread.IsBackground = true;
           thread.Priority = ThreadPriority.BelowNormal;
+          thread.Start();
         }
         catch(System.Threading.ThreadStateException)
         {}
