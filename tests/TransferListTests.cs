@@ -18,61 +18,42 @@ namespace D2P.Tests
 	public class TransferListTests
 	{
 		const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-		string phone, music;
+		string music = Path.Combine(Phone, "music");
+
+		/// <summary>The phone's card (a short path, so that the phone's path limit is reached by a file name).</summary>
+		static string Phone
+		{
+			get { return Path.Combine(Path.GetTempPath(), "d2pp" + Process.GetCurrentProcess().Id); }
+		}
 
 		[SetUp]
 		public void MakePhone()
 		{
-			// A short path, so that the phone's path limit is reached by the file name
-			phone = Path.Combine(Path.GetTempPath(), "d2pp" + Guid.NewGuid().ToString("N").Substring(0, 6));
-			music = Path.Combine(phone, "music");
 			Directory.CreateDirectory(music);
 		}
 
 		[TearDown]
 		public void RemovePhone()
 		{
-			Directory.Delete(phone, true);
+			Directory.Delete(Phone, true);
 		}
 
-		string Run(CrossAppDomainDelegate body)
+		static string Run(CrossAppDomainDelegate body)
 		{
-			string bin = Path.GetDirectoryName(typeof(TransferListTests).Assembly.Location);
-			AppDomainSetup setup = new AppDomainSetup();
-			setup.ApplicationBase = bin;
-			setup.ConfigurationFile = Path.Combine(bin, "D2P.exe.config");
-			AppDomain domain = AppDomain.CreateDomain("D2P", null, setup);
-			try
-			{
-				domain.SetData("phone", phone);
-				domain.DoCallBack(body);
-				return (string)domain.GetData("result");
-			}
-			finally
-			{
-				AppDomain.Unload(domain);
-			}
+			return StartTests.InProgram(Path.Combine(Path.GetDirectoryName(typeof(TransferListTests).Assembly.Location), "D2P.exe.config"), body);
 		}
 
 		static MainForm NewForm()
 		{
-			// ResourceMgr.Main reads the entry assembly's resources; under the test host there is none
-			typeof(ResourceMgr).GetField("entryMgr", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new ResourceMgr("Resources", typeof(MainForm).Assembly));
 			MainForm form = new MainForm();
-			string phone = (string)AppDomain.CurrentDomain.GetData("phone");
-			typeof(MainForm).GetField("transferPathRoot", Private).SetValue(form, phone);
-			typeof(MainForm).GetField("transferPath", Private).SetValue(form, Path.Combine(phone, "music"));
+			typeof(MainForm).GetField("transferPathRoot", Private).SetValue(form, Phone);
+			typeof(MainForm).GetField("transferPath", Private).SetValue(form, Path.Combine(Phone, "music"));
 			return form;
 		}
 
 		static object Call(MainForm form, string name, params object[] args)
 		{
 			return typeof(MainForm).GetMethod(name, Private, null, Type.GetTypeArray(args), null).Invoke(form, args);
-		}
-
-		static T Field<T>(MainForm form, string name)
-		{
-			return (T)typeof(MainForm).GetField(name, Private).GetValue(form);
 		}
 
 		/// <summary>Runs the window's messages until done, a minute at most.</summary>
@@ -116,7 +97,7 @@ namespace D2P.Tests
 		[Test]
 		public void TransferReEncodesOrCopiesIntoArtistAndAlbumFolders()
 		{
-			string src = Path.Combine(phone, "src"), longTitle = new string('x', 100);
+			string src = Path.Combine(Phone, "src"), longTitle = new string('x', 100);
 			Directory.CreateDirectory(src);
 			Tone(Path.Combine(src, "w.wav"), Tags(longTitle, 1));
 			Tone(Path.Combine(src, "hi.mp3"), Tags("Hi", 2) + " -b:a 192k");
@@ -143,8 +124,8 @@ namespace D2P.Tests
 		{
 			MainForm form = NewForm();
 			Call(form, "UpdateBitRate", 2);		// 128 kbps
-			Call(form, "ImportAllFilesAndFolders", new object[] { new string[] { Path.Combine((string)AppDomain.CurrentDomain.GetData("phone"), "src") } });
-			Until(() => Field<int>(form, "fileImportDepth") == 0);
+			Call(form, "ImportAllFilesAndFolders", new object[] { new string[] { Path.Combine(Phone, "src") } });
+			Until(() => StartTests.Field<int>(form, "fileImportDepth") == 0);
 			Call(form, "TranscodeFiles");
 			Until(() => !(bool)Call(form, "RippingOrTransfering"));
 			AppDomain.CurrentDomain.SetData("result", (bool)Call(form, "RippingOrTransfering") ? "busy" : "idle");
@@ -171,7 +152,7 @@ namespace D2P.Tests
 		static void PhoneList()
 		{
 			MainForm form = NewForm();
-			SNListView list = Field<SNListView>(form, "transferListView");
+			SNListView list = StartTests.Field<SNListView>(form, "transferListView");
 			Call(form, "UpdateTransferListView");
 			string views = Rows(list);
 
