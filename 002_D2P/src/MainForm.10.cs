@@ -56,7 +56,7 @@ namespace D2P
 
 				WatchTransferFolder(true);
 			}
-			transferTargetLabel.Text = transferPath != null ? FolderPathTail(transferPath) : "";
+			transferTargetLabel.Text = HaveValidTransferPath() ? FolderPathTail(transferPath) : "";
 			UpdateTransferStatus();
 		}
 
