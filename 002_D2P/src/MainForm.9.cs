@@ -111,7 +111,7 @@ namespace D2P
 		/// </summary>
 		private void UpdateSourceAsync()
 		{
-			InvokeLater(new UpdateSourceDelegate(UpdateSource));
+			PostToUI(new UpdateSourceDelegate(UpdateSource));
 		}
 
 		/// <summary>
@@ -252,7 +252,7 @@ namespace D2P
 				shuffleAdd = false;
 				Interlocked.Decrement(ref fileImportDepth);
 				fileImportDone.Set();
-				InvokeLater(new MethodInvoker(ImportDone));
+				PostToUI(new MethodInvoker(ImportDone));
 			}
 		}
 
@@ -301,23 +301,6 @@ namespace D2P
 				fileListLabel.Text = "";
 			}
 			UpdateFileListView();
-		}
-
-		/// <summary>
-		/// Runs method on the UI thread later; nothing when the window is gone.
-		/// </summary>
-		void InvokeLater(Delegate method, params object[] args)
-		{
-			try
-			{
-				if (IsHandleCreated && !IsDisposed)
-				{
-					BeginInvoke(method, args);
-				}
-			}
-			catch (InvalidOperationException)
-			{
-			}
 		}
 
 		// Track list ----------------------------------------------------------
@@ -407,7 +390,7 @@ namespace D2P
 		/// </summary>
 		private void UpdateFileListViewAsync()
 		{
-			InvokeLater(new UpdateFileListViewDelegate(UpdateFileListView), false);
+			PostToUI(new UpdateFileListViewDelegate(UpdateFileListView), false);
 		}
 
 		/// <summary>
@@ -627,7 +610,7 @@ namespace D2P
 				{
 					cddbDisc = disc;
 					cddbMatchCode = matchCode;
-					InvokeLater(new ProcessCDDBDiscDelegate(ProcessCDDBDisc));
+					PostToUI(new ProcessCDDBDiscDelegate(ProcessCDDBDisc));
 				}
 			}
 			catch (InvalidOperationException)
