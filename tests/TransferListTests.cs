@@ -47,6 +47,7 @@ namespace D2P.Tests
 		{
 			MainForm form = new MainForm();
 			typeof(MainForm).GetField("transferPathRoot", Private).SetValue(form, Phone);
+			typeof(MainForm).GetField("defaultPathForPhoneFiles", Private).SetValue(form, "music");
 			typeof(MainForm).GetField("transferPath", Private).SetValue(form, Path.Combine(Phone, "music"));
 			return form;
 		}

@@ -100,7 +100,6 @@ namespace D2P
             this.okButton.AccessibleName = resources.GetString("okButton.AccessibleName");
             this.okButton.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("okButton.Anchor")));
             this.okButton.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("okButton.BackgroundImage")));
-            this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.okButton.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("okButton.Dock")));
             this.okButton.Enabled = ((bool)(resources.GetObject("okButton.Enabled")));
             this.okButton.FlatStyle = ((System.Windows.Forms.FlatStyle)(resources.GetObject("okButton.FlatStyle")));
@@ -664,14 +663,16 @@ namespace D2P
                     // The form is still open and the user will try again to enter the correct value
                     // Hidden properties need to be enabled again for input validation on the next pass
                     ctrl.CausesValidation = false;
-					// The OK button's DialogResult would otherwise close the form; None keeps it
-					// open so the user can correct the value.
+					// None keeps the form open so the user can correct the value.
 					this.DialogResult = DialogResult.None;
                     return;
                 }
                 ctrl.CausesValidation = false;
 
             }
+            // OK only once every field has passed: Mono closes a modal form as soon as its
+            // DialogResult is set, before the button's Click handlers run.
+            this.DialogResult = DialogResult.OK;
             // Save the settings in the close form handler.  
         }
 
