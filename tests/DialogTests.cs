@@ -29,9 +29,7 @@ namespace D2P.Tests
 		[OneTimeSetUp]
 		public void StartServer()
 		{
-			// As when D2P.exe is the entry assembly (under the test host GetEntryAssembly is null).
-			typeof(ResourceMgr).GetField("entryMgr", BindingFlags.NonPublic | BindingFlags.Static)
-				.SetValue(null, new ResourceMgr("Resources", typeof(AlertForm).Assembly));
+			StartTests.AsEntry();
 			server = StandIn.StandInServer.Start(alertFile, "8799", TextWriter.Synchronized(log));
 			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(Key))
 			{

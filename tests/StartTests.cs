@@ -54,7 +54,7 @@ namespace D2P.Tests
 			}
 		}
 
-		static void AsEntry()
+		public static void AsEntry()
 		{
 			// ResourceMgr.Main reads the entry assembly's resources; under the test host there is none
 			typeof(ResourceMgr).GetField("entryMgr", BindingFlags.NonPublic | BindingFlags.Static)
