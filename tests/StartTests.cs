@@ -162,7 +162,7 @@ namespace D2P.Tests
 		static string Kept(MainForm form)
 		{
 			return string.Format("{0} {1} {2} {3}", Field<Control>(form, "bitRateButton").Text,
-				Field<Splitter>(form, "sourceSplitter").SplitPosition, Field<Splitter>(form, "transferSplitter").SplitPosition, form.Size);
+				Field<Splitter>(form, "sourceSplitter").SplitPosition, Field<Splitter>(form, "transferSplitter").SplitPosition, form.Bounds);
 		}
 
 		static void ChangeAndClose()
@@ -173,6 +173,7 @@ namespace D2P.Tests
 
 			// The size grip dragged 100 right and 30 down, then maximised and restored
 			Size size = form.Size;
+			Point start = form.Location;
 			Control grip = Field<Control>(form, "sizeButton");
 			Point p = grip.PointToScreen(new Point(grip.Width / 2, grip.Height / 2));
 			Mouse(form, "MainForm_MouseMove", p);
@@ -184,10 +185,18 @@ namespace D2P.Tests
 			bool filled = form.Bounds == Screen.FromControl(form).WorkingArea;
 			Call(form, "maxButton_Click", form, EventArgs.Empty);
 
+			// The title bar dragged 40 right and 20 down
+			Control bar = Field<Control>(form, "dragButton");
+			p = bar.PointToScreen(new Point(bar.Width / 2, bar.Height / 2));
+			Mouse(form, "dragButton_MouseDown", p);
+			Mouse(form, "dragButton_MouseMove", p + new Size(40, 20));
+			Mouse(form, "dragButton_MouseUp", p + new Size(40, 20));
+			bool moved = form.Location == start + new Size(40, 20);
+
 			// A phone pane wider than the window's first size leaves room for
 			Field<Splitter>(form, "sourceSplitter").SplitPosition = 280;
 			Field<Splitter>(form, "transferSplitter").SplitPosition = 400;
-			Result(string.Format("grown={0} filled={1} {2}", grown, filled, Kept(form)));
+			Result(string.Format("grown={0} filled={1} moved={2} {3}", grown, filled, moved, Kept(form)));
 			form.Close();
 		}
 
@@ -202,8 +211,8 @@ namespace D2P.Tests
 		public void SettingsKeptFromCloseToStart()
 		{
 			string before = InProgram(config, ChangeAndClose);
-			StringAssert.StartsWith("grown=True filled=True 192 kbps 280 400 ", before);
-			Assert.AreEqual(before.Substring("grown=True filled=True ".Length), InProgram(config, Restarted));
+			StringAssert.StartsWith("grown=True filled=True moved=True 192 kbps 280 400 ", before);
+			Assert.AreEqual(before.Substring("grown=True filled=True moved=True ".Length), InProgram(config, Restarted));
 		}
 	}
 }
