@@ -127,6 +127,51 @@ namespace D2P.Tests
 			}
 		}
 
+		static void About()
+		{
+			MainForm form = TrackListTests.Window();
+			string shown = "";
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Tick += delegate
+			{
+				Form about = null;
+				foreach (Form f in Application.OpenForms)
+					if (f is AboutForm && f.Visible)
+						about = f;
+				if (about == null)
+					return;
+				timer.Stop();
+				LinkLabel link = (LinkLabel)about.Controls["sonyLink"];
+				shown = about.Controls["verlabel"].Text + "|" + about.Controls["graceVerLabel"].Text + "|" + link.Text;
+				typeof(AboutForm).GetMethod("sonyLink_LinkClicked", Private).Invoke(about, new object[] { link, new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+				((Button)about.Controls["OKButton"]).PerformClick();
+			};
+			timer.Start();
+			StartTests.Call(form, "aboutMenuItem_Click", form, EventArgs.Empty);
+			timer.Dispose();
+			AppDomain.CurrentDomain.SetData("result", shown);
+			form.Close();
+		}
+
+		[Test]
+		public void AboutShowsVersionsAndOpensItsLink()
+		{
+			string shellLog = Path.GetTempFileName();
+			Environment.SetEnvironmentVariable("D2P_SHELL_LOG", shellLog);
+			try
+			{
+				string[] shown = TrackListTests.Run(About).Split('|');
+				Assert.AreEqual(typeof(MainForm).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion, shown[0]);
+				Assert.AreEqual(new CDDBCONTROLLib.CDDBControlClass().Version, shown[1]);
+				Assert.AreEqual("ShellExecuteW open " + shown[2] + "\n", File.ReadAllText(shellLog));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("D2P_SHELL_LOG", null);
+				File.Delete(shellLog);
+			}
+		}
+
 		[Test]
 		public void OptionsCheckEachField()
 		{

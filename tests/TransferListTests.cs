@@ -45,7 +45,12 @@ namespace D2P.Tests
 
 		static MainForm NewForm()
 		{
-			MainForm form = new MainForm();
+			return OnPhone(new MainForm());
+		}
+
+		/// <summary>form, with the test's phone as its destination.</summary>
+		static MainForm OnPhone(MainForm form)
+		{
 			typeof(MainForm).GetField("transferPathRoot", Private).SetValue(form, Phone);
 			typeof(MainForm).GetField("defaultPathForPhoneFiles", Private).SetValue(form, "music");
 			typeof(MainForm).GetField("transferPath", Private).SetValue(form, Path.Combine(Phone, "music"));
@@ -130,6 +135,51 @@ namespace D2P.Tests
 			Call(form, "TranscodeFiles");
 			Until(() => !(bool)Call(form, "RippingOrTransfering"));
 			AppDomain.CurrentDomain.SetData("result", (bool)Call(form, "RippingOrTransfering") ? "busy" : "idle");
+		}
+
+		[Test]
+		public void ShuffleAndShuffleAndFillEmptyingThePhoneFirst()
+		{
+			string album = Path.Combine(Phone, "src", "album");
+			Directory.CreateDirectory(album);
+			foreach (string title in new string[] { "A", "B", "C" })
+				Tone(Path.Combine(album, title + ".mp3"), Tags(title, 1));
+			Directory.CreateDirectory(Path.Combine(music, "Old Artist"));
+			File.WriteAllBytes(Path.Combine(music, "old.mp3"), new byte[1024]);
+
+			Assert.AreEqual("A|B|C 2; A|B|C 0", Run(Shuffle));
+		}
+
+		static void Shuffle()
+		{
+			MainForm form = OnPhone(TrackListTests.Window());
+			Call(form, "SetSourceFolder", Path.Combine(Phone, "src"));
+			StartTests.Field<SNFolderView>(form, "sourceFolderView").SelectedFolder = Path.Combine(Phone, "src", "album");
+			// The fill's question is answered Yes
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Tick += delegate
+			{
+				Button yes = null;
+				foreach (Form f in Application.OpenForms)
+					foreach (Control c in f.Controls)
+						if (c is Button && c.Text.Replace("&", "") == "Yes")
+							yes = (Button)c;
+				if (yes != null)
+					yes.PerformClick();
+			};
+			timer.Start();
+			string log = "";
+			foreach (string button in new string[] { "shuffleButton_Click", "shuffleFillButton_Click" })
+			{
+				Call(form, "fileListRemoveAllButton_Click", form, EventArgs.Empty);
+				Call(form, button, form, EventArgs.Empty);
+				// The list is shown again once the add is done, as the status timer stops
+				Until(() => !StartTests.Field<System.Windows.Forms.Timer>(form, "statusUpdateTimer").Enabled);
+				log += TrackListTests.Column(form, 0) + " " + Directory.GetFileSystemEntries(Path.Combine(Phone, "music")).Length + "; ";
+			}
+			timer.Dispose();
+			AppDomain.CurrentDomain.SetData("result", log.TrimEnd(' ', ';'));
+			form.Close();
 		}
 
 		[Test]
