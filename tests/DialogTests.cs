@@ -71,22 +71,40 @@ namespace D2P.Tests
 			}
 		}
 
+		/// <summary>
+		/// Starts the window, whose startup timer shows the chosen alert on the alert thread, and gives
+		/// the alert's text half a second after its page came.
+		/// </summary>
+		static void ShownAlert()
+		{
+			MainForm form = StartTests.Shown();
+			AlertForm alert = StartTests.Field<AlertForm>(form, "alertForm");
+			Func<string> text = () => alert.IsHandleCreated ? (string)alert.Invoke((Func<string>)(() => alert.Controls["webBrowseCtrl"].Controls[0].Text)) : "";
+			TrackListTests.Pump(() => text() != "" && !text().StartsWith(Root));
+			DateTime came = DateTime.Now;
+			TrackListTests.Pump(() => DateTime.Now > came.AddMilliseconds(500));
+			AppDomain.CurrentDomain.SetData("result", text());
+			alert.Invoke((MethodInvoker)alert.Close);
+			form.Close();
+		}
+
 		[Test]
 		public void AlertNewThenDueAgain()
 		{
-			string a = "t" + Guid.NewGuid().ToString("N"), b = a + "b", c = a + "c";
+			string a = "t" + Guid.NewGuid().ToString("N"), b = a + "b", c = a + "c", page = Root + "alerts?page=" + a;
 			File.WriteAllText(alertFile, "<alerts deltatime=\"0:01:00:00\">"
 				+ "<alert><id>" + c + "</id><name>c</name><URL>file:///etc/hosts</URL></alert>"
-				+ "<alert><id>" + a + "</id><name>a</name><URL>" + Root + a + "</URL></alert>"
+				+ "<alert><id>" + a + "</id><name>a</name><URL>" + page + "</URL></alert>"
 				+ "<alert><id>" + b + "</id><name>b</name><URL>" + Root + b + "</URL></alert></alerts>");
 			try
 			{
-				Assert.AreEqual(Root + a, ChosenAlert(), "the first new web alert");
+				Assert.AreEqual(c + "cfile:///etc/hosts" + a + "a" + page + b + "b" + Root + b, TrackListTests.Run(ShownAlert), "the first new web alert's page, once");
+				Assert.AreEqual(1, log.ToString().Split(new[] { "GET /alerts?page=" + a + " " }, StringSplitOptions.None).Length - 1, "its page fetched once");
 				Assert.AreEqual(Root + b, ChosenAlert(), "a was shown, b is still new");
 				Assert.IsNull(ChosenAlert(), "both shown within the hour");
 				using (RegistryKey k = Registry.LocalMachine.OpenSubKey(Key + @"\Alerts", true))
 					k.SetValue(a, DateTime.Now.AddHours(-2));
-				Assert.AreEqual(Root + a, ChosenAlert(), "a is due again");
+				Assert.AreEqual(page, ChosenAlert(), "a is due again");
 			}
 			finally
 			{

@@ -19,6 +19,7 @@ namespace CommonGUI
 		FlowLayoutPanel buttons = new FlowLayoutPanel();
 		List<string> history = new List<string>();
 		int position = -1;
+		bool waiting;
 
 		public WebBrowseCtrl()
 		{
@@ -103,11 +104,14 @@ namespace CommonGUI
 		}
 
 		/// <summary>
-		/// A page is fetched once the control is shown, so a hidden window asks no server.
+		/// A page is fetched once the control is shown, so a hidden window asks no server, and only
+		/// once: a page set while shown isn't fetched again when the control is shown. The page's text
+		/// is set on the control's thread.
 		/// </summary>
 		void Show(string url)
 		{
-			if (url == "" || !Visible)
+			waiting = !Visible;
+			if (url == "" || waiting)
 			{
 				return;
 			}
@@ -120,11 +124,22 @@ namespace CommonGUI
 			WebClient client = new WebClient();
 			client.DownloadStringCompleted += delegate(object sender, DownloadStringCompletedEventArgs e)
 			{
-				if (!IsDisposed && NavigationURL == url)
-				{
-					textView.Text = e.Error != null ? url + "\r\n\r\n" + e.Error.Message : PlainText(e.Result);
-				}
+				string text = e.Error != null ? url + "\r\n\r\n" + e.Error.Message : PlainText(e.Result);
 				client.Dispose();
+				try
+				{
+					BeginInvoke((MethodInvoker)delegate
+					{
+						if (NavigationURL == url)
+						{
+							textView.Text = text;
+						}
+					});
+				}
+				catch (InvalidOperationException)
+				{
+					// The control was closed before its page came.
+				}
 			};
 			client.DownloadStringAsync(new Uri(url));
 		}
@@ -132,7 +147,10 @@ namespace CommonGUI
 		protected override void OnVisibleChanged(EventArgs e)
 		{
 			base.OnVisibleChanged(e);
-			Show(NavigationURL);
+			if (waiting)
+			{
+				Show(NavigationURL);
+			}
 		}
 
 		/// <summary>
