@@ -20,6 +20,7 @@ namespace D2P.Tests
 		{
 			dir = Path.Combine(Path.GetTempPath(), "d2p-transcode-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
+			StartTests.AsEntry();
 			TranscodeMgr.Load(ref mgr);
 			completed = new List<string>();
 			onCompleted = (s, e) => { if (s == mgr) lock (completed) { completed.Add(((TranscodeEventArgs)e).TranscodeID); Monitor.PulseAll(completed); } };
@@ -156,6 +157,31 @@ namespace D2P.Tests
 			Thread.Sleep(300);
 			Assert.IsFalse(File.Exists(Path.Combine(dir, "long.mp3")));
 			Assert.AreEqual(0, mgr.Items.Count);
+			// the encode stopped there, and the abort is told as the user's
+			Assert.AreEqual(ETranscodeStatus.UserAbort, job.Status);
+			Assert.Less(job.BytesProcessed, job.TotalSizeInBytes);
+		}
+
+		[Test]
+		public void AFailedJobKeepsItsErrorAndTheQueueGoesOn()
+		{
+			string wav = Tone("s.wav", 1), gone = Tone("gone.wav", 1), full = Path.Combine(dir, "full.mp3");
+			// a disk that is full: every write fails
+			Process.Start("ln", "-s /dev/full \"" + full + "\"").WaitForExit();
+			Add("gone", gone, "gone.mp3", 128000);
+			Add("full", wav, "full.mp3", 128000);
+			Add("b", wav, "b.mp3", 128000);
+			File.Delete(gone);
+			mgr.StartTopJob();
+			WaitCompleted(3);
+			Thread.Sleep(500);
+			// each ran once, in order; the failed ones were not started again
+			CollectionAssert.AreEqual(new[] { "gone", "full", "b" }, completed);
+			Assert.AreEqual(ETranscodeStatus.ErrorAbort, mgr.Items["gone"].Status);
+			Assert.AreEqual(ETranscodeStatus.ErrorAbort, mgr.Items["full"].Status);
+			Assert.AreEqual(ETranscodeStatus.Completed, mgr.Items["b"].Status);
+			int bitRate;
+			Assert.AreEqual(1.0, Decode(Path.Combine(dir, "b.mp3"), out bitRate), 0.15);
 		}
 
 		[Test]
@@ -174,12 +200,18 @@ namespace D2P.Tests
 			Assert.AreEqual("c0e1d2", order);
 			Assert.AreEqual(-1, mgr.Items.FindByID("a"));
 			Assert.AreEqual(-1, mgr.Items.FindByID("b"));
+			// a promoted job moves up whole, and still runs
+			Assert.IsTrue(mgr.Promote(2));
+			order = "";
+			for (int i = 0; i < mgr.Items.Count; i++)
+				order += mgr.Items[i].ID + mgr.Items.FindByID(mgr.Items[i].ID);
+			Assert.AreEqual("c0d1e2", order);
 
 			// a job the user aborted before it ran is dropped; the next one starts
 			mgr.Items["c"].Abort();
 			mgr.StartTopJob();
 			WaitCompleted(2);
-			CollectionAssert.AreEqual(new[] { "e", "d" }, completed);
+			CollectionAssert.AreEqual(new[] { "d", "e" }, completed);
 			Assert.AreEqual(-1, mgr.Items.FindByID("c"));
 			Assert.IsFalse(File.Exists(Path.Combine(dir, "c.mp3")));
 			Assert.IsTrue(File.Exists(Path.Combine(dir, "d.mp3")));

@@ -19,6 +19,7 @@ namespace D2P.Tests
 		{
 			dir = Path.Combine(Path.GetTempPath(), "d2p-transfer-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
+			StartTests.AsEntry();
 			TransferMgr.Load(ref mgr);
 			completed = new List<string>();
 			onCompleted = (s, e) => { if (s == mgr) lock (completed) { completed.Add(((TransferEventArgs)e).TransferID); Monitor.PulseAll(completed); } };
@@ -81,6 +82,30 @@ namespace D2P.Tests
 			mgr.Clear();
 			Thread.Sleep(300);
 			Assert.IsFalse(File.Exists(dest));
+			// the copy stopped there, and the abort is told as the user's
+			Assert.AreEqual(ETransferStatus.UserAbort, job.Status);
+			Assert.Less(job.BytesProcessed, job.TotalSizeInBytes);
+		}
+
+		[Test]
+		public void AFailedTransferKeepsItsErrorAndTheQueueGoesOn()
+		{
+			string src = Make("s.mp3", 300000), full = Path.Combine(dir, "full.mp3");
+			// a card that is full: every write fails
+			Process.Start("ln", "-s /dev/full \"" + full + "\"").WaitForExit();
+			mgr.Add("full", src, full);
+			mgr.Add("empty", Make("empty.mp3", 0), Path.Combine(dir, "empty-out.mp3"));
+			mgr.Add("b", src, Path.Combine(dir, "b.mp3"));
+			mgr.Add("c", src, Path.Combine(dir, "c.mp3"));
+			mgr.StartTopJob();
+			WaitCompleted(3);
+			Thread.Sleep(500);
+			// each ran once, in order; the one with no source was never started again
+			CollectionAssert.AreEqual(new[] { "full", "b", "c" }, completed);
+			Assert.AreEqual(ETransferStatus.ErrorAbort, mgr.Items["full"].Status);
+			Assert.AreEqual(ETransferStatus.ErrorAbort, mgr.Items["empty"].Status);
+			Assert.AreEqual(ETransferStatus.Completed, mgr.Items["c"].Status);
+			CollectionAssert.AreEqual(File.ReadAllBytes(src), File.ReadAllBytes(Path.Combine(dir, "c.mp3")));
 		}
 
 		[Test]
@@ -99,12 +124,18 @@ namespace D2P.Tests
 			Assert.AreEqual("c0e1d2", order);
 			Assert.AreEqual(-1, mgr.Items.FindByID("a"));
 			Assert.AreEqual(-1, mgr.Items.FindByID("b"));
+			// a promoted transfer moves up whole, and still runs
+			Assert.IsTrue(mgr.Promote(2));
+			order = "";
+			for (int i = 0; i < mgr.Items.Count; i++)
+				order += mgr.Items[i].ID + mgr.Items.FindByID(mgr.Items[i].ID);
+			Assert.AreEqual("c0d1e2", order);
 
 			// a transfer the user aborted before it ran is dropped; the next one starts
 			mgr.Items["c"].Abort();
 			mgr.StartTopJob();
 			WaitCompleted(2);
-			CollectionAssert.AreEqual(new[] { "e", "d" }, completed);
+			CollectionAssert.AreEqual(new[] { "d", "e" }, completed);
 			Assert.AreEqual(-1, mgr.Items.FindByID("c"));
 			Assert.IsFalse(File.Exists(Path.Combine(dir, "c.mp3")));
 			Assert.IsTrue(File.Exists(Path.Combine(dir, "d.mp3")));

@@ -159,7 +159,7 @@ namespace D2P
 					this.SourceDataType = Path.GetExtension(srcFilePath);
 				}
 				else
-					ErrorMessage = String.Format(ResourceMgr.Main.Localized("Source file doesn't exist or is empty '{0}'."),srcFilePath);
+					ErrorMessage = String.Format(ResourceMgr.Main.Localized("Source file doesn't exist or is empty '{0}'."),value);
 			}
 		} 
 		[DescriptionAttribute ("Destination file path.")]
@@ -252,7 +252,7 @@ namespace D2P
 			this.DestinationFilePath = destPath;
 
 			if ( this.uniqueID == null || this.uniqueID.Length <1)
-				this.uniqueID = this.SourceFilePath.GetHashCode().ToString();
+				this.uniqueID = srcPath.GetHashCode().ToString();
 			
 			if (name == null || name.Length <1)
 				name = Path.GetFileNameWithoutExtension(srcPath);
@@ -304,14 +304,21 @@ namespace D2P
 					{
 						ErrorMessage = String.Format(ResourceMgr.Main.Localized("Error reading from file '{0}'."),this.srcFilePath);
 					}
-					try
+					// A failed read or write, HaltProcess() or a source that ends early ends the copy.
+					// The write holds the job's lock, so HaltProcess() does not close the stream under it.
+					lock (this)
 					{
-						// write n bytes in the target stream
-						this.DestinationStream.Write(buffer1,0,n);
-					}
-					catch
-					{
-						ErrorMessage = String.Format(ResourceMgr.Main.Localized("Error writing to file '{0}'."),this.destFilePath);
+						if ( status != ETranscodeStatus.Inprogress || n == 0 )
+							break;
+						try
+						{
+							// write n bytes in the target stream
+							this.DestinationStream.Write(buffer1,0,n);
+						}
+						catch
+						{
+							ErrorMessage = String.Format(ResourceMgr.Main.Localized("Error writing to file '{0}'."),this.destFilePath);
+						}
 					}
 					// Progress comes from the source position rather than a sum of n, so the loop
 					// ends when the source has been read up to TotalSizeInBytes.
@@ -358,20 +365,21 @@ namespace D2P
 				catch(ThreadAbortException)
 				{
 				}
-				if ( this.SourceStream != null) this.SourceStream.Close();
-				if ( this.DestinationStream != null)  this.DestinationStream.Close();
+				// The fields: a stream that HaltProcess() has closed is not opened again.
+				if ( srcStream != null) srcStream.Close();
+				if ( destStream != null)  destStream.Close();
 
-				// Anything short of the full length counts as a failure. HaltProcess() then finds
-				// ErrorAbort, leaves the status alone and only closes and deletes the partial
-				// destination file.
-				if (this.BytesProcessed >= this.TotalSizeInBytes )
+				// Only a copy that reached the full length with no error is Completed. Anything
+				// else is a failure: HaltProcess() then finds ErrorAbort, leaves the status alone
+				// and only closes and deletes the partial destination file. A user halt stays
+				// UserAbort; HaltProcess() has already deleted the file.
+				if ( status == ETranscodeStatus.Inprogress && this.BytesProcessed >= this.TotalSizeInBytes )
 				{
 					status = ETranscodeStatus.Completed;
 				}
-				else
+				else if ( status != ETranscodeStatus.UserAbort )
 				{
 					status = ETranscodeStatus.ErrorAbort;
-					// we may enter this code when 'halt transcode is clicket' too:
 					this.HaltProcess();
 				}
 					
@@ -407,7 +415,9 @@ namespace D2P
 			}
 
 			// This always runs, except on Completed, so the output file is deleted on any halt.
-			// The path is cleared, so a later call does not delete it again.
+			// The path is cleared, so a later call does not delete it again. The lock waits for a
+			// write in progress on the worker thread.
+			lock (this)
 			try
 			{
 				if (destStream != null)
@@ -493,7 +503,9 @@ namespace D2P
 				ProgressHandler = null;
 
 				// must not be called on ASP.NET - thread.Abort() may lead to exception while running
-				if (disposing && thread != null && thread.IsAlive)
+				// Nor from the job's own thread (its completion removing it from the queue): that
+				// abort would end the thread inside the queue's lock.
+				if (disposing && thread != null && thread.IsAlive && thread != Thread.CurrentThread)
 				{
 					thread.Abort();
 					thread = null;

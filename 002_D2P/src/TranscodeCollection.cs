@@ -79,7 +79,12 @@ namespace D2P
 			{ 
 				lock(SyncRoot)
 				{
+                    // The ID map follows: the replaced job's ID goes unless it is still in the list.
+                    ITranscode old = this[idx];
                     this.List[idx] = value;
+                    if (!List.Contains(old))
+                        uniqueIDToIndex.Remove(old.ID);
+                    uniqueIDToIndex[value.ID] = idx;
 				}
 			}
         }
@@ -102,7 +107,7 @@ namespace D2P
                     if (idx < 0) // not found
                         throw (new IndexOutOfRangeException(ResourceMgr.Main.Localized("TranscodeCollection - index out of range.")));
 
-                    this.List[idx] = value;
+                    this[idx] = value;
                 }
             }
         }
@@ -118,13 +123,14 @@ namespace D2P
 		/// </summary>
 		public int Add(ITranscode tc)
 		{
-            int idx = FindByID(tc.ID);
-            if (idx != -1)
-                // don't insert 2x
-                return idx;
-
+            int idx;
             lock (SyncRoot)
 			{
+                idx = FindByID(tc.ID);
+                if (idx != -1)
+                    // don't insert 2x
+                    return idx;
+
                 idx = List.Add(tc);
                 uniqueIDToIndex.Add(tc.ID, idx); // index mapping 
 			}

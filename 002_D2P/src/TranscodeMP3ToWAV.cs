@@ -45,11 +45,12 @@ namespace D2P
 		/// </summary>
 		protected override void Process()
 		{
-			// When the status is UserAbort the handler is called without a null check.
-			if(((completeHandler != null)&&(status == ETranscodeStatus.ErrorAbort))||
-				(status == ETranscodeStatus.UserAbort))
+			if((status == ETranscodeStatus.ErrorAbort)||(status == ETranscodeStatus.UserAbort))
 			{
-				completeHandler(this.ID);
+				if(completeHandler != null)
+				{
+					completeHandler(this.ID);
+				}
 				return;
 			}
 
@@ -68,14 +69,10 @@ namespace D2P
 				{
 					status = ETranscodeStatus.ErrorAbort;
 					this.ErrorMessage = exc.Message;
-					if(completeHandler != null)
-					{
-						completeHandler(this.ID);
-					}
 				}
 
-				// The handler was already called in the catch above; Set lets any waiter continue
-				// before returning.
+				// The finally below calls the handler; Set lets any waiter continue before
+				// returning.
 				if(mp3Stream == null) 
 				{
 					allDone.Set();
@@ -111,16 +108,23 @@ namespace D2P
 					}
 
 					
-					try 
+					// A failed read or write, or a halt, ends the loop. The write holds the job's
+					// lock, so HaltProcess() does not close the stream under it.
+					lock(this)
 					{
-						// Runs even after a failed read, with bytesRead 0, so a read error ends
-						// the loop.
-						waveStream.Write(buffer, 0, bytesRead);
-					}
-					catch
-					{
-						this.ErrorMessage = String.Format(CommonGUI.ResourceMgr.Main.Localized
-							("Error writing to file '{0}'."),this.DestinationFilePath);
+						if(status != ETranscodeStatus.Inprogress)
+						{
+							break;
+						}
+						try 
+						{
+							waveStream.Write(buffer, 0, bytesRead);
+						}
+						catch
+						{
+							this.ErrorMessage = String.Format(CommonGUI.ResourceMgr.Main.Localized
+								("Error writing to file '{0}'."),this.DestinationFilePath);
+						}
 					}
 					
 					// Progress is measured in compressed bytes, the same unit as TotalSizeInBytes.
@@ -173,14 +177,13 @@ namespace D2P
 				{
 				}
 
-				// Not sure if I aborted because of completion or because
-				// something bad happened
-				if(this.BytesProcessed >= this.TotalSizeInBytes)
+				// Completed only when the whole source was read with no error or halt on the way;
+				// a halt stays UserAbort.
+				if((status == ETranscodeStatus.Inprogress)&&(this.BytesProcessed >= this.TotalSizeInBytes))
 				{
-					// Completion is judged by bytes processed, not by how the loop ended.
 					status = ETranscodeStatus.Completed;
 				}
-				else
+				else if(status != ETranscodeStatus.UserAbort)
 				{
 					status = ETranscodeStatus.ErrorAbort;
 				}

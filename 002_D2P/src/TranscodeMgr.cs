@@ -92,7 +92,8 @@ namespace D2P
             {
                 try
                 {
-                    Items.RemoveAt(idx);
+                    // By ID under the lock: a Clear or AbortAll may be moving the jobs meanwhile.
+                    Items.Remove(id);
                 }
                 catch{}
             }
@@ -163,9 +164,13 @@ namespace D2P
         {
             lock (Items.SyncRoot)
             {
-                // AbortAll has already emptied the queue, so the removal loop and detach loop
-                // below find nothing.
-                AbortAll();
+                // Only the running job is stopped; the loop below drops the finished and aborted
+                // jobs, and the pending ones stay for Save.
+                foreach (ITranscode tc in Items)
+                {
+                    if (tc.Status == ETranscodeStatus.Inprogress)
+                        tc.Abort();
+                }
                 for (int i = Items.Count-1; i >= 0; i--)
                 {
                     if((Items[i].Status == ETranscodeStatus.Completed) ||
@@ -215,12 +220,14 @@ namespace D2P
         }
 
         /// <summary>
-        /// Stops at the first running job or after starting the first NotReady one, so at most one
-        /// job is started per call. ErrorAbort jobs are retried and scanning continues; --i makes
-        /// up for the shift caused by RemoveAt.
+        /// Stops at the first running job or after starting the first NotStarted one, so at most
+        /// one job is started per call. ErrorAbort jobs keep their error and are passed over (started
+        /// again, one would only report its failure again); --i makes up for the shift caused by
+        /// RemoveAt. Locked, as it runs on the jobs' threads too.
         /// </summary>
         public void StartTopJob()
         {
+            lock (Items.SyncRoot)
             for (int i = 0; i < Items.Count; i++)
             {
                 if (Items[i].Status == ETranscodeStatus.NotStarted)
@@ -231,7 +238,7 @@ namespace D2P
                 else if (Items[i].Status == ETranscodeStatus.Inprogress)
                     break;
                 else if (Items[i].Status == ETranscodeStatus.ErrorAbort)
-                    Items[i].Start();
+                    continue;
                 else if (Items[i].Status == ETranscodeStatus.UserAbort)
                 {
                     Items.RemoveAt(i);
@@ -263,9 +270,12 @@ namespace D2P
 					if(tc.CanProcess(srcFileExt, dstFileExt))
                     {
 						bool result = tc.Create(uniqueID, srcPath, destPath);
-						// A failed Create moves on to the next type, but tc still holds that
-						// instance; if no later type implements ITranscode it is returned.
-						if(result==false) continue;
+						// A failed Create moves on to the next type, and that instance is dropped.
+						if(result==false)
+						{
+							tc = null;
+							continue;
+						}
 						break;
                     }
                     else
@@ -337,15 +347,16 @@ namespace D2P
 
         /// <summary>
         /// Moves the chosen job to the front and starts it; it does not check whether another job
-        /// is already running.
+        /// is already running. The jobs are moved through the indexer: RemoveAt would dispose it.
         /// </summary>
         public void Start(int idx)
         {
             if (idx > 0)
             {
                 ITranscode tc = Items[idx];
-                Items.RemoveAt(idx);
-                Items.Insert(0, tc);
+                for (int i = idx; i > 0; i--)
+                    Items[i] = Items[i - 1];
+                Items[0] = tc;
             }
             Items[0].Start();
         }
@@ -365,8 +376,9 @@ namespace D2P
                     // abort if in progress 
                     if (Items[idx].Status == ETranscodeStatus.Inprogress)
                         Items[idx].Abort();
-                    Items.RemoveAt(idx);
-                    Items.Insert(idx - 1, tc);
+                    // swapped through the indexer: RemoveAt would dispose the job
+                    Items[idx] = Items[idx - 1];
+                    Items[idx - 1] = tc;
                     InvokeTranscodeMgrChanged(new TranscodeEventArgs(tc.ID));
                 }
                 return true;
@@ -390,8 +402,9 @@ namespace D2P
                     // abort if in progress 
                     if (Items[idx].Status == ETranscodeStatus.Inprogress)
                         Items[idx].Abort();
-                    Items.RemoveAt(idx);
-                    Items.Insert(idx+1, tc);
+                    // swapped through the indexer: RemoveAt would dispose the job
+                    Items[idx] = Items[idx+1];
+                    Items[idx+1] = tc;
                     InvokeTranscodeMgrChanged(new TranscodeEventArgs(tc.ID));
                 }
                 return true;

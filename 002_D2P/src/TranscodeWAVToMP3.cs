@@ -155,10 +155,12 @@ namespace D2P
 		/// </summary>
 		protected override void Process()
 		{
-			if(((completeHandler != null)&&(status == ETranscodeStatus.ErrorAbort))||
-				(status == ETranscodeStatus.UserAbort))
+			if((status == ETranscodeStatus.ErrorAbort)||(status == ETranscodeStatus.UserAbort))
 			{
-				completeHandler(this.ID);
+				if(completeHandler != null)
+				{
+					completeHandler(this.ID);
+				}
 				return;
 			}
 
@@ -232,6 +234,9 @@ namespace D2P
 				{
 					this.ErrorMessage = String.Format(CommonGUI.ResourceMgr.Main.Localized
 						("MP3 encoder output format error: {0}"),outFormat.bitRate.ToString());
+					waveStream.Close();
+					mp3Stream.Close();
+					Mp3.EncClose(encHandle);
 					allDone.Set();
 					return;
 				}
@@ -242,6 +247,9 @@ namespace D2P
 				{
 					this.ErrorMessage = String.Format(CommonGUI.ResourceMgr.Main.Localized
 						("MP3 encoder output format error: {0}"),outFormat.bitRate.ToString());
+					waveStream.Close();
+					mp3Stream.Close();
+					Mp3.EncClose(encHandle);
 					allDone.Set();
 					return;
 				}
@@ -292,23 +300,31 @@ namespace D2P
 					{
 						this.ErrorMessage = CommonGUI.ResourceMgr.Main.Localized
 							("MP3 encoder error.");
-						allDone.Set();
-						return;
+						// The teardown below closes the encoder and the streams.
+						break;
 					}
 
 					// Progress uses the source stream's position, in the same units as
 					// TotalSizeInBytes.
 					this.BytesProcessed = SourceStream.Position;
 					
-					// Now write out encode buffer
-					try 
+					// Now write out encode buffer. A failed write or a halt ends the encode; the write
+					// holds the job's lock, so HaltProcess() does not close the stream under it.
+					lock(this)
 					{
-						mp3Stream.Write(mp3Buffer, 0, bytesEncoded);
-					}
-					catch
-					{
-						this.ErrorMessage = String.Format(CommonGUI.ResourceMgr.Main.Localized
-							("Cannot write to file '{0}'."),DestinationFilePath);
+						if(status != ETranscodeStatus.Inprogress)
+						{
+							break;
+						}
+						try 
+						{
+							mp3Stream.Write(mp3Buffer, 0, bytesEncoded);
+						}
+						catch
+						{
+							this.ErrorMessage = String.Format(CommonGUI.ResourceMgr.Main.Localized
+								("Cannot write to file '{0}'."),DestinationFilePath);
+						}
 					}
 
 					// Adjust the number of bytes left in pcm buffer
@@ -334,8 +350,12 @@ namespace D2P
 					}
 				}
 
-				// Set before teardown, so an error while closing does not change the result.
-				status = ETranscodeStatus.Completed;
+				// Set before teardown, so an error while closing does not change the result. A failed
+				// or halted encode keeps its status.
+				if(status == ETranscodeStatus.Inprogress)
+				{
+					status = ETranscodeStatus.Completed;
+				}
 
 				try
 				{
@@ -383,9 +403,9 @@ namespace D2P
 				}
 				finally
 				{
-					// Meeting the byte count counts as success even if an earlier error was
+					// Meeting the byte count counts as success only if no error or halt was
 					// recorded.
-					if(BytesProcessed >= TotalSizeInBytes)
+					if((status == ETranscodeStatus.Inprogress)&&(BytesProcessed >= TotalSizeInBytes))
 					{
 						status = ETranscodeStatus.Completed;
 					}

@@ -228,7 +228,7 @@ namespace D2P
       if (uniqueID == null || this.uniqueID.Length < 1)
       {
         // The fallback ID is a hash of the path, so two jobs on the same source get the same ID.
-        this.uniqueID = SourceFilePath.GetHashCode().ToString();
+        this.uniqueID = srcPath.GetHashCode().ToString();
       }
 
       if (name == null || name.Length < 1)
@@ -256,11 +256,9 @@ namespace D2P
 
     protected virtual void Process()
     {
-      // A job already aborted by the user, or one that failed before starting while a completion
-      // handler is set, only reports completion. An ErrorAbort with no completion handler still
-      // goes on to copy.
-      if ((completeHandler != null && status == ETransferStatus.ErrorAbort) ||
-        status == ETransferStatus.UserAbort)
+      // A job already aborted by the user, or one that failed before starting, only reports
+      // completion.
+      if (status == ETransferStatus.ErrorAbort || status == ETransferStatus.UserAbort)
       {
         if (completeHandler != null)
         {
@@ -300,8 +298,15 @@ namespace D2P
         errorMessage = string.Format(ResourceMgr.Main.Localized("Out of space at destination {0}:."), DestinationFilePath.Substring(0,1));
         try
         {
-          SourceStream.Close();
-          DestinationStream.Close();
+          // The fields: the destination is not opened, and emptied, only to be closed.
+          if (srcStream != null)
+          {
+            srcStream.Close();
+          }
+          if (destStream != null)
+          {
+            destStream.Close();
+          }
         }
         catch
         {
@@ -335,15 +340,22 @@ namespace D2P
             ErrorMessage = string.Format(ResourceMgr.Main.Localized("Error reading from file '{0}'."), srcFilePath);
           }
 
-          try
+          // A failed read or write, or HaltProcess, ends the copy. The write holds the job's lock,
+          // so HaltProcess does not close the stream under it.
+          lock (this)
           {
-            // After a failed read numBytesRead is still 0, so nothing is written and the loop
-            // ends.
-            DestinationStream.Write(buffer, 0, numBytesRead);
-          }
-          catch
-          {
-            ErrorMessage = string.Format(ResourceMgr.Main.Localized("Error writing to file '{0}'."), destFilePath);
+            if (status != ETransferStatus.Inprogress)
+            {
+              break;
+            }
+            try
+            {
+              DestinationStream.Write(buffer, 0, numBytesRead);
+            }
+            catch
+            {
+              ErrorMessage = string.Format(ResourceMgr.Main.Localized("Error writing to file '{0}'."), destFilePath);
+            }
           }
 
           // The source stream must support Position; if it does not, the general catch marks the
@@ -361,7 +373,10 @@ namespace D2P
           }
         } while (numBytesRead != 0);
 
-        BytesProcessed = TotalSizeInBytes;
+        if (status == ETransferStatus.Inprogress)
+        {
+          BytesProcessed = TotalSizeInBytes;
+        }
         allDone.Set();
       }
       catch (System.Threading.ThreadInterruptedException)
@@ -392,27 +407,27 @@ namespace D2P
         catch (System.Threading.ThreadAbortException)
         {
         }
-        try // Close the streams
+        try // Close the streams (the fields: a stream HaltProcess has closed is not opened again)
         {
-          if (SourceStream != null)
+          if (srcStream != null)
           {
-            SourceStream.Close();
+            srcStream.Close();
           }
-          if (DestinationStream != null)
+          if (destStream != null)
           {
-            DestinationStream.Close();
+            destStream.Close();
           }
         }
         catch
         {
         }
-        // The final status comes only from the byte count, so a run that stops early ends as
-        // ErrorAbort.
-        if (BytesProcessed >= TotalSizeInBytes)
+        // Only a copy that ran to the full length without an error or abort is Completed; a user
+        // abort stays UserAbort, and a run that stops early otherwise ends as ErrorAbort.
+        if (status == ETransferStatus.Inprogress && BytesProcessed >= TotalSizeInBytes)
         {
           status = ETransferStatus.Completed;
         }
-        else
+        else if (status != ETransferStatus.UserAbort)
         {
           status = ETransferStatus.ErrorAbort;
         }
@@ -450,6 +465,8 @@ namespace D2P
       }
 
       // always attempt to clean up but not if transfer was completed!
+      // The lock waits for a write in progress on the copy thread.
+      lock (this)
       try
       {
         // Fields are used instead of the properties so that cleanup never opens a new stream. The
@@ -541,9 +558,11 @@ namespace D2P
         CompleteHandler = null;
         ProgressHandler = null;
 
-        if (disposing && thread != null && thread.IsAlive)
+        if (disposing && thread != null && thread.IsAlive && thread != Thread.CurrentThread)
         {
-          // The abort is caught inside Process, which then closes the streams.
+          // The abort is caught inside Process, which then closes the streams. Not from the
+          // transfer's own thread (its completion removing it from the queue): that abort would end
+          // the thread inside the queue's lock.
           thread.Abort();
           thread = null; // let finalize clean it up
         }

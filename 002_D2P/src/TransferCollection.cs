@@ -66,7 +66,17 @@ namespace D2P
 			get { return this.List[idx] as ITransfer;}
 			set
 			{
-				lock (this.SyncRoot) { this.List[idx] = value; }
+				lock (this.SyncRoot)
+				{
+					// The ID map follows: the replaced transfer's ID goes unless it is still in the list.
+					ITransfer old = this[idx];
+					this.List[idx] = value;
+					if (!this.List.Contains(old))
+					{
+						this.uniqueIDToIndex.Remove(old.ID);
+					}
+					this.uniqueIDToIndex[value.ID] = idx;
+				}
 			}
 		}
 
@@ -91,7 +101,7 @@ namespace D2P
 						throw new IndexOutOfRangeException( ResourceMgr.Main.Localized("TransferCollection - index out of range."));
 					}
 
-					this.List[ndx] = value; 
+					this[ndx] = value; 
 				}
 			}
 		}
@@ -105,16 +115,16 @@ namespace D2P
 		{
 			int ndx;
 
-			ndx = this.FindByID(tc.ID);
-			if ( ndx != -1 )
-			{
-				// Adding a duplicate ID does not add anything; it returns the index of the
-				// existing entry.
-				return ndx;
-			}
-
 			lock (this.SyncRoot) 
 			{ 
+				ndx = this.FindByID(tc.ID);
+				if ( ndx != -1 )
+				{
+					// Adding a duplicate ID does not add anything; it returns the index of the
+					// existing entry.
+					return ndx;
+				}
+
 				ndx = this.List.Add (tc); 
 				this.uniqueIDToIndex.Add(tc.ID, ndx);
 			}

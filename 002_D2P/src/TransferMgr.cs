@@ -81,7 +81,8 @@ namespace D2P
 				case ETransferStatus.UserAbort:
 					try
 					{
-						this.Items.RemoveAt(foundIdx);
+						//by ID under the lock: a Clear or AbortAll may be moving the transfers meanwhile.
+						this.Items.Remove(id);
 					}
 					catch
 					{}
@@ -167,7 +168,14 @@ namespace D2P
 		{
 			lock (Items.SyncRoot)
 			{
-				AbortAll();
+				//stop the active transfer only; pending ones stay.
+				foreach (ITransfer tc in this.Items)
+				{
+					if (tc.Status == ETransferStatus.Inprogress)
+					{
+						tc.Abort();
+					}
+				}
 				//remove completed and UserAbort jobs.
 				for (int cnt = this.Items.Count-1; cnt>=0; cnt--)
 				{
@@ -220,9 +228,11 @@ namespace D2P
 		///Starts the top job in the list if one isn't already started.
 		///Starts the next available job in the list 
 		///if the first in the list is not yet started
+		///Locked, as it runs on the transfers' threads too.
 		///</summary>
 		public void StartTopJob()
 		{
+			lock (Items.SyncRoot)
 			for (int cnt=0; cnt<this.Items.Count; cnt++)
 			{
 				if (this.Items[cnt].Status == ETransferStatus.NotStarted)			// Start any not-yet-started transfers
@@ -234,9 +244,9 @@ namespace D2P
 				{
 					return;
 				}
-				else if (this.Items[cnt].Status == ETransferStatus.ErrorAbort)			// If this one is the culprit, retry it
+				else if (this.Items[cnt].Status == ETransferStatus.ErrorAbort)			// A failed one keeps its error: started again, it would only report it again
 				{
-					this.Items[cnt].Start();
+					continue;
 				}
 				else if (this.Items[cnt].Status == ETransferStatus.UserAbort)		// Remove any user aborts
 				{
@@ -335,11 +345,14 @@ namespace D2P
 
 		public void Start(int idx)
 		{
-			if (idx > 0) //move to front of queue.
+			if (idx > 0) //move to front of queue (through the indexer: RemoveAt would dispose it).
 			{
 				ITransfer tc = (ITransfer)this.Items[idx];
-				this.Items.RemoveAt(idx);
-				this.Items.Insert(0,tc);
+				for (int cnt = idx; cnt > 0; cnt--)
+				{
+					this.Items[cnt] = this.Items[cnt-1];
+				}
+				this.Items[0] = tc;
 			}
 			(this.Items[0] as ITransfer).Start();
 		}
@@ -356,8 +369,9 @@ namespace D2P
 					{
 						this.Items[idx].Abort();
 					}
-					this.Items.RemoveAt(idx);
-					this.Items.Insert(idx-1,tc);
+					//swapped through the indexer: RemoveAt would dispose the transfer.
+					this.Items[idx] = this.Items[idx-1];
+					this.Items[idx-1] = tc;
 					InvokeTransferMgrChanged(new TransferEventArgs(id));
 				}
 				return true;
@@ -377,8 +391,9 @@ namespace D2P
 					{
 						this.Items[idx].Abort();
 					}
-					this.Items.RemoveAt(idx);
-					this.Items.Insert(idx+1,tc);
+					//swapped through the indexer: RemoveAt would dispose the transfer.
+					this.Items[idx] = this.Items[idx+1];
+					this.Items[idx+1] = tc;
 					InvokeTransferMgrChanged(new TransferEventArgs(id));
 				}
 				return true;
