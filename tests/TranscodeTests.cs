@@ -75,15 +75,15 @@ namespace D2P.Tests
 		}
 
 		/// <summary>
-		/// Decodes an MP3 with MP3Stream: its length in seconds; its bit rate in bitRate.
+		/// Decodes an MP3 with MP3Stream, readSize bytes a Read: its length in seconds; its bit rate in bitRate.
 		/// </summary>
-		static double Decode(string path, out int bitRate)
+		static double Decode(string path, out int bitRate, int readSize = 8192)
 		{
 			MP3Stream mp3 = new MP3Stream(path);
 			bitRate = mp3.BitRate;
 			long bytes = 0;
 			int n;
-			byte[] buf = new byte[8192];
+			byte[] buf = new byte[readSize];
 			while ((n = mp3.Read(buf, 0, buf.Length)) > 0)
 				bytes += n;
 			mp3.Close();
@@ -137,6 +137,25 @@ namespace D2P.Tests
 			Assert.AreEqual(2.0, Decode(Path.Combine(dir, "low.mp3"), out lowRate), 0.2);
 			Assert.AreEqual(64000, lowRate);
 			Assert.Less(new FileInfo(Path.Combine(dir, "low.mp3")).Length, new FileInfo(Path.Combine(dir, "out/a.mp3")).Length / 2);
+		}
+
+		string Mp3(string name, double seconds)
+		{
+			int done = completed.Count;
+			Add(name, Tone(name + ".wav", seconds), name + ".mp3", 128000);
+			mgr.StartTopJob();
+			WaitCompleted(done + 1);
+			return Path.Combine(dir, name + ".mp3");
+		}
+
+		[Test]
+		public void Mp3ReadsEndingOnADecodedBlockGoOnToTheEnd()
+		{
+			string mp3 = Mp3("t", 2);
+			int bitRate;
+			// a decoded block is one frame: 1152 stereo 16-bit samples
+			Assert.AreEqual(2.0, Decode(mp3, out bitRate, 1152 * 4), 0.15);
+			Assert.AreEqual(2.0, Decode(mp3, out bitRate, 1152), 0.15);
 		}
 
 		[Test]

@@ -424,9 +424,9 @@ namespace D2P
 			// Limit read to number of bytes in buffer
 			int bytesRequested = count;
 
-			// Test if caller wants more data than we currently have
+			// Test if caller wants all the data we currently have, or more
 			// Must check stream 'Length' to get true EOF. See Note below.
-			if((streamPos + bytesRequested) > bufferEnd)
+			if((streamPos + bytesRequested) >= bufferEnd)
 			{
 
 				// NOTE: Audio output devices, like direct sound or wav out, can handle it when
