@@ -158,6 +158,26 @@ namespace D2P.Tests
 			Assert.AreEqual(2.0, Decode(mp3, out bitRate, 1152), 0.15);
 		}
 
+		static long Resident()
+		{
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			return long.Parse(File.ReadAllText("/proc/self/statm").Split(' ')[1]) * 4096;
+		}
+
+		[Test]
+		public void ClosedMp3StreamsLeaveNoNativeMemory()
+		{
+			string mp3 = Mp3("t", 0.2);
+			for (int i = 0; i < 200; i++)
+				new MP3Stream(mp3).Close();
+			long before = Resident();
+			// each stream holds about 9 KB of native buffers
+			for (int i = 0; i < 3000; i++)
+				new MP3Stream(mp3).Close();
+			Assert.Less(Resident() - before, 10 << 20);
+		}
+
 		[Test]
 		public void AbortWhileEncodingLeavesNoPartialFile()
 		{

@@ -229,8 +229,7 @@ namespace D2P
 		/// </summary>
 		~MP3Stream()
 		{
-			// Dispose closes the file and the decoder context only; the CoTaskMem buffers are not
-			// freed here.
+			// Dispose closes the file and the decoder context and frees the CoTaskMem buffers.
 			Dispose();
 		}
 
@@ -247,6 +246,19 @@ namespace D2P
 			if(mp3Ctx != null)
 			{
 				Mp3.Dec2Close(mp3Ctx);
+			}
+
+			// Zeroed once freed, so a second Close or Dispose frees nothing twice.
+			if(mp3Src != null)
+			{
+				Marshal.FreeCoTaskMem(mp3Src.buf);
+				mp3Src.buf = IntPtr.Zero;
+			}
+
+			if(mp3Dst != null)
+			{
+				Marshal.FreeCoTaskMem(mp3Dst.buf);
+				mp3Dst.buf = IntPtr.Zero;
 			}
 			
 			// Suppresses the finalizer so a later collection does not repeat the close.
