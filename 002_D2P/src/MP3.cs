@@ -85,9 +85,10 @@ namespace D2P
 		{
 			public uint numEntries = 0;         /*  Number of entries in list  */
 			/// <summary>
-			/// numEntries is the count of entries that format holds; the two must agree.
+			/// Points to numEntries EncOutputFormat entries laid out one after another, read with
+			/// Marshal.PtrToStructure.
 			/// </summary>
-			public EncOutputFormat[] format = null;
+			public IntPtr format = IntPtr.Zero;
 		}
 
 		[StructLayout(LayoutKind.Sequential, Pack=8)]

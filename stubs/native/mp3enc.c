@@ -6,6 +6,7 @@
 #include <lame/lame.h>
 
 typedef struct { unsigned sampleRate, numChannels, bitRate; } EncOutputFormat;
+typedef struct { unsigned numEntries; const EncOutputFormat *format; } EncOutputFormatList;
 typedef struct { int ancMode; unsigned ancRate; } EncAncillary;
 typedef struct
 {
@@ -126,7 +127,7 @@ int mp3EncDllSetConfiguration(unsigned h, const EncConfiguration *c)
 	return 0;
 }
 
-/* The caller's marshaller frees what these two return (CoTaskMemFree, which is free() under Mono). */
+/* The caller's marshaller frees what these three return (CoTaskMemFree, which is free() under Mono). */
 static void *copy(const void *p, size_t size)
 {
 	void *c = malloc(size);
@@ -143,6 +144,27 @@ EncOutputFormat *mp3EncDllGetFormat(unsigned h)
 {
 	Encoder *e = get(h);
 	return e && ready(e) ? copy(&e->format, sizeof e->format) : NULL;
+}
+
+/* Every MPEG-1 layer III sample rate, channel count and bit rate; the entries the list points to
+ * stay here (only the list is freed). */
+EncOutputFormatList *mp3EncDllGetSupportedFormatList(unsigned h)
+{
+	static const unsigned rates[] = { 32000, 44100, 48000 };
+	static const unsigned kbps[] = { 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320 };
+	static EncOutputFormat all[3 * 2 * 14];
+	EncOutputFormatList list = { 0, all };
+	unsigned r, c, b;
+	if (!get(h))
+		return NULL;
+	for (r = 0; r < 3; r++)
+		for (c = 1; c <= 2; c++)
+			for (b = 0; b < 14; b++)
+			{
+				EncOutputFormat f = { rates[r], c, kbps[b] * 1000 };
+				all[list.numEntries++] = f;
+			}
+	return copy(&list, sizeof list);
 }
 
 /* Takes all of the input (16-bit samples) when no encoded bytes are waiting, and hands out as many
