@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using NUnit.Framework;
 using Sony.MediaSoftware.CommonUtils.Wave;
@@ -76,15 +78,15 @@ namespace D2P.Tests
 		}
 
 		/// <summary>
-		/// Decodes an MP3 with MP3Stream: its length in seconds; its bit rate in bitRate.
+		/// Decodes an MP3 with MP3Stream, readSize bytes a Read: its length in seconds; its bit rate in bitRate.
 		/// </summary>
-		static double Decode(string path, out int bitRate)
+		static double Decode(string path, out int bitRate, int readSize = 8192)
 		{
 			MP3Stream mp3 = new MP3Stream(path);
 			bitRate = mp3.BitRate;
 			long bytes = 0;
 			int n;
-			byte[] buf = new byte[8192];
+			byte[] buf = new byte[readSize];
 			while ((n = mp3.Read(buf, 0, buf.Length)) > 0)
 				bytes += n;
 			mp3.Close();
@@ -138,6 +140,66 @@ namespace D2P.Tests
 			Assert.AreEqual(2.0, Decode(Path.Combine(dir, "low.mp3"), out lowRate), 0.2);
 			Assert.AreEqual(64000, lowRate);
 			Assert.Less(new FileInfo(Path.Combine(dir, "low.mp3")).Length, new FileInfo(Path.Combine(dir, "out/a.mp3")).Length / 2);
+		}
+
+		string Mp3(string name, double seconds)
+		{
+			int done = completed.Count;
+			Add(name, Tone(name + ".wav", seconds), name + ".mp3", 128000);
+			mgr.StartTopJob();
+			WaitCompleted(done + 1);
+			return Path.Combine(dir, name + ".mp3");
+		}
+
+		[Test]
+		public void Mp3ReadsEndingOnADecodedBlockGoOnToTheEnd()
+		{
+			string mp3 = Mp3("t", 2);
+			int bitRate;
+			// a decoded block is one frame: 1152 stereo 16-bit samples
+			Assert.AreEqual(2.0, Decode(mp3, out bitRate, 1152 * 4), 0.15);
+			Assert.AreEqual(2.0, Decode(mp3, out bitRate, 1152), 0.15);
+		}
+
+		static long Resident()
+		{
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			return long.Parse(File.ReadAllText("/proc/self/statm").Split(' ')[1]) * 4096;
+		}
+
+		[Test]
+		public void ClosedMp3StreamsLeaveNoNativeMemory()
+		{
+			string mp3 = Mp3("t", 0.2);
+			for (int i = 0; i < 200; i++)
+				new MP3Stream(mp3).Close();
+			long before = Resident();
+			// each stream holds about 9 KB of native buffers
+			for (int i = 0; i < 3000; i++)
+				new MP3Stream(mp3).Close();
+			Assert.Less(Resident() - before, 10 << 20);
+		}
+
+		[Test]
+		public void SupportedFormatListIsReadFromTheEncoder()
+		{
+			Type mp3 = typeof(MP3Stream).Assembly.GetType("D2P.Mp3");
+			MethodInfo open = mp3.GetMethod("EncOpen");
+			object h = open.Invoke(null, new object[] { 44100u, 2u, Enum.ToObject(open.GetParameters()[2].ParameterType, 1) });
+			object list = mp3.GetMethod("EncGetSupportedFormatList").Invoke(null, new[] { h });
+			mp3.GetMethod("EncClose").Invoke(null, new[] { h });
+			Type format = mp3.GetNestedType("EncOutputFormat");
+			uint n = (uint)list.GetType().GetField("numEntries").GetValue(list);
+			IntPtr p = (IntPtr)list.GetType().GetField("format").GetValue(list);
+			string found = "";
+			for (int i = 0; i < n; i++)
+			{
+				object f = Marshal.PtrToStructure(p + i * Marshal.SizeOf(format), format);
+				found += " " + format.GetField("sampleRate").GetValue(f) + "/" + format.GetField("numChannels").GetValue(f) + "/" + format.GetField("bitRate").GetValue(f);
+			}
+			StringAssert.Contains(" 44100/2/128000", found);
+			StringAssert.Contains(" 48000/1/320000", found);
 		}
 
 		[Test]
