@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using NUnit.Framework;
 using Sony.MediaSoftware.CommonUtils.Wave;
@@ -179,27 +177,6 @@ namespace D2P.Tests
 			for (int i = 0; i < 3000; i++)
 				new MP3Stream(mp3).Close();
 			Assert.Less(Resident() - before, 10 << 20);
-		}
-
-		[Test]
-		public void SupportedFormatListIsReadFromTheEncoder()
-		{
-			Type mp3 = typeof(MP3Stream).Assembly.GetType("D2P.Mp3");
-			MethodInfo open = mp3.GetMethod("EncOpen");
-			object h = open.Invoke(null, new object[] { 44100u, 2u, Enum.ToObject(open.GetParameters()[2].ParameterType, 1) });
-			object list = mp3.GetMethod("EncGetSupportedFormatList").Invoke(null, new[] { h });
-			mp3.GetMethod("EncClose").Invoke(null, new[] { h });
-			Type format = mp3.GetNestedType("EncOutputFormat");
-			uint n = (uint)list.GetType().GetField("numEntries").GetValue(list);
-			IntPtr p = (IntPtr)list.GetType().GetField("format").GetValue(list);
-			string found = "";
-			for (int i = 0; i < n; i++)
-			{
-				object f = Marshal.PtrToStructure(p + i * Marshal.SizeOf(format), format);
-				found += " " + format.GetField("sampleRate").GetValue(f) + "/" + format.GetField("numChannels").GetValue(f) + "/" + format.GetField("bitRate").GetValue(f);
-			}
-			StringAssert.Contains(" 44100/2/128000", found);
-			StringAssert.Contains(" 48000/1/320000", found);
 		}
 
 		[Test]

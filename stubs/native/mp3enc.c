@@ -1,12 +1,11 @@
 /* Replacement for the native MP3 encoder mp3enc.dll (outside code that can't be had here):
- * exports the mp3EncDll* entry points that 002_D2P/src/MP3.cs declares, with the structs laid out as
+ * exports the mp3EncDll* entry points of 002_D2P/src/MP3.cs that the program calls, with the structs laid out as
  * MP3.cs marshals them, and encodes through Debian's libmp3lame. Handles are small integers. */
 #include <stdlib.h>
 #include <string.h>
 #include <lame/lame.h>
 
 typedef struct { unsigned sampleRate, numChannels, bitRate; } EncOutputFormat;
-typedef struct { unsigned numEntries; const EncOutputFormat *format; } EncOutputFormatList;
 typedef struct { int ancMode; unsigned ancRate; } EncAncillary;
 typedef struct
 {
@@ -127,7 +126,7 @@ int mp3EncDllSetConfiguration(unsigned h, const EncConfiguration *c)
 	return 0;
 }
 
-/* The caller's marshaller frees what these three return (CoTaskMemFree, which is free() under Mono). */
+/* The caller's marshaller frees what these two return (CoTaskMemFree, which is free() under Mono). */
 static void *copy(const void *p, size_t size)
 {
 	void *c = malloc(size);
@@ -144,27 +143,6 @@ EncOutputFormat *mp3EncDllGetFormat(unsigned h)
 {
 	Encoder *e = get(h);
 	return e && ready(e) ? copy(&e->format, sizeof e->format) : NULL;
-}
-
-/* Every MPEG-1 layer III sample rate, channel count and bit rate; the entries the list points to
- * stay here (only the list is freed). */
-EncOutputFormatList *mp3EncDllGetSupportedFormatList(unsigned h)
-{
-	static const unsigned rates[] = { 32000, 44100, 48000 };
-	static const unsigned kbps[] = { 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320 };
-	static EncOutputFormat all[3 * 2 * 14];
-	EncOutputFormatList list = { 0, all };
-	unsigned r, c, b;
-	if (!get(h))
-		return NULL;
-	for (r = 0; r < 3; r++)
-		for (c = 1; c <= 2; c++)
-			for (b = 0; b < 14; b++)
-			{
-				EncOutputFormat f = { rates[r], c, kbps[b] * 1000 };
-				all[list.numEntries++] = f;
-			}
-	return copy(&list, sizeof list);
 }
 
 /* Takes all of the input (16-bit samples) when no encoded bytes are waiting, and hands out as many
