@@ -128,6 +128,20 @@ namespace D2P.Tests
 			Result(cancel + "; " + Run(Attempt));
 		}
 
+		/// <summary>A start without an entry assembly (a new application domain has none).</summary>
+		static void WithoutEntryAssembly()
+		{
+			ResourceMgr.Init();
+			Result(ResourceMgr.Main.Localized("Disc2Phone") + " " + ResourceMgr.Common.Localized("Cancel"));
+		}
+
+		[Test]
+		public void LookupsGiveTheKeyWithoutResources()
+		{
+			// CommonGUI carries no resource set of its own
+			Assert.AreEqual("Disc2Phone Cancel", InProgram(config, WithoutEntryAssembly));
+		}
+
 		[Test]
 		public void RegistrationComesFirst()
 		{

@@ -63,15 +63,27 @@ namespace CommonGUI
 				// assembly's short name.
 				resourceManager = new ResourceManager(shortName + fileName, assembly);
 			}
-			catch {}
+			catch
+			{
+				// Without an assembly (no entry assembly) Init falls back to the shared library's
+				// resources.
+				throw;
+			}
 		}
 		
 		//methods
 		public string Localized(string stringID)
 		{
 			string s = stringID;
-			// A missing key yields null, so the ID itself serves as the fallback text.
-			s = resourceManager.GetString(stringID);
+			// A missing key yields null and a missing resource set throws, so the ID itself serves
+			// as the fallback text.
+			try
+			{
+				s = resourceManager.GetString(stringID);
+			}
+			catch
+			{
+			}
 			if (s == null) return stringID;
 			return s;
 		}
@@ -127,6 +139,7 @@ namespace CommonGUI
 		public bool ExtractFile(string srcFileName,	//srcFileName - source resource name
 			string destFileName)					//destFileName - file path to be saved as
 		{
+			Stream outStream = null;
 			try
 			{
 				object b = resourceManager.GetObject(srcFileName);
@@ -152,7 +165,7 @@ namespace CommonGUI
 
 				st.Seek(0, SeekOrigin.Begin);
 
-				Stream outStream = File.Create(destFileName);
+				outStream = File.Create(destFileName);
 				int bufferSize = 10240;
 				byte[] fileContent = new byte[bufferSize];
 				int n = 0;
@@ -172,6 +185,9 @@ namespace CommonGUI
 			}
 			catch 
 			{
+				// A failed write (a full disk) must not leave the file open and locked.
+				if (outStream != null)
+					outStream.Close();
 				return false;
 			}
 		}
