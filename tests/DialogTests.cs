@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Reflection;
@@ -88,6 +89,39 @@ namespace D2P.Tests
 			form.Close();
 		}
 
+		static void ChosenInProgram()
+		{
+			AppDomain.CurrentDomain.SetData("result", ChosenAlert());
+		}
+
+		static void Chattr(string flag, string dir)
+		{
+			Process.Start("chattr", flag + " \"" + dir + "\"").WaitForExit();
+		}
+
+		/// <summary>
+		/// The alert chosen for a user who may not write the machine-wide key: a start whose registry
+		/// (MONO_REGISTRY_PATH) holds the alert address in a key that can't be written.
+		/// </summary>
+		static string ChosenWithoutRights(string name)
+		{
+			string registry = Path.Combine(Path.GetTempPath(), name), key = Path.Combine(registry, "LocalMachine/software/sony calvalin/disc2phone");
+			Directory.CreateDirectory(key);
+			File.WriteAllText(Path.Combine(key, "values.xml"), "<values><value name=\"AlertURL\" type=\"string\">" + Root + "alerts</value></values>");
+			Chattr("+i", key);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+			try
+			{
+				return TrackListTests.Run(ChosenInProgram);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+				Chattr("-i", key);
+				Directory.Delete(registry, true);
+			}
+		}
+
 		[Test]
 		public void AlertNewThenDueAgain()
 		{
@@ -98,6 +132,7 @@ namespace D2P.Tests
 				+ "<alert><id>" + b + "</id><name>b</name><URL>" + Root + b + "</URL></alert></alerts>");
 			try
 			{
+				Assert.AreEqual(page, ChosenWithoutRights(a), "shown to a user who can't keep its time");
 				Assert.AreEqual(c + "cfile:///etc/hosts" + a + "a" + page + b + "b" + Root + b, TrackListTests.Run(ShownAlert), "the first new web alert's page, once");
 				Assert.AreEqual(1, log.ToString().Split(new[] { "GET /alerts?page=" + a + " " }, StringSplitOptions.None).Length - 1, "its page fetched once");
 				Assert.AreEqual(Root + b, ChosenAlert(), "a was shown, b is still new");

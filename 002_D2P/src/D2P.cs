@@ -477,12 +477,23 @@ namespace D2P
                 
 
                 RegistryKey alertSubkey = null;
-                // update last display time
-                RegistryKey myKey = Registry.LocalMachine.OpenSubKey(disc2PhoneKey, true);
-                if (myKey != null)
-                    alertSubkey = myKey.CreateSubKey(alertSubkeyName);
-                if (alertSubkey != null)
-                    alertSubkey.SetValue(alert.id, DateTime.Now);
+                RegistryKey myKey = null;
+                // update last display time; a user without the rights to write the machine-wide
+                // key still sees the alert, its time is just not kept
+                try
+                {
+                    myKey = Registry.LocalMachine.OpenSubKey(disc2PhoneKey, true);
+                    if (myKey != null)
+                        alertSubkey = myKey.CreateSubKey(alertSubkeyName);
+                    if (alertSubkey != null)
+                        alertSubkey.SetValue(alert.id, DateTime.Now);
+                }
+                catch (System.Security.SecurityException)
+                {
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
                 if (alertSubkey != null)
                     alertSubkey.Close();
                 if (myKey != null)
