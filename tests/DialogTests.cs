@@ -245,7 +245,7 @@ namespace D2P.Tests
 				string timeout = "Timeout must be greater than zero and less than 30 seconds.";
 				string[][] cases = {
 					new[] { "webProxyTextBox", "no-such-host.invalid", "Invalid web proxy host name" },
-					new[] { "webProxyPortTextBox", "65001", "Invalid web proxy port" },
+					new[] { "webProxyPortTextBox", "65536", "Invalid web proxy port" },
 					new[] { "timeoutTextBox", "30", timeout },
 					new[] { "timeoutTextBox", "0", timeout } };
 				foreach (string[] c in cases)
@@ -260,11 +260,13 @@ namespace D2P.Tests
 					error.Text = "";
 				}
 				form.Controls.Find("timeoutTextBox", true)[0].Text = "29";
+				((CheckBox)form.Controls.Find("regionalOptionsCheckBox", true)[0]).Checked = true;
 				ok.PerformClick();
 				Assert.AreEqual("", error.Text);
 				Assert.AreEqual(DialogResult.OK, form.DialogResult);
 				form.Close();
 				Assert.AreEqual("29000", settings["cddbLookupTimeout"], "OK stores the settings");
+				Assert.AreEqual("True", settings["useRegionalOptionsForUICulture"], "and the regional options");
 			}
 		}
 	}

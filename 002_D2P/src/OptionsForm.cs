@@ -556,7 +556,7 @@ namespace D2P
             }
 
 
-            if (proxyPort < 0 || proxyPort > 65000)
+            if (proxyPort < 0 || proxyPort > 65535)
             {
                 e.Cancel = true;
                 errorMsgLabel.Text = ResourceMgr.Main.Localized("Invalid web proxy port");     // "Invalid web proxy port"
@@ -709,6 +709,8 @@ namespace D2P
 					configSettings["enableCDDBLookup"] = cddbEnabledCheckBox.Checked.ToString();
 
 					configSettings["warningMessages"] = warningCheckBox.Checked.ToString();
+
+					configSettings["useRegionalOptionsForUICulture"] = regionalOptionsCheckBox.Checked.ToString();
 
 				}
 				catch
