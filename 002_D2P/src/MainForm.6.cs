@@ -904,6 +904,7 @@ namespace D2P
 				UpdateTransferListView();
 				UpdateButtonStates();
 			}
+			optionsForm.Dispose();
 		}
 
 		void ShowCredits()
@@ -950,6 +951,7 @@ namespace D2P
 			}
 
 			aboutForm.ShowDialog();
+			aboutForm.Dispose();
 		}
 
 		private void helpMenuItem_Click(object sender, System.EventArgs e)
