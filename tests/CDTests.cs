@@ -77,6 +77,37 @@ namespace D2P.Tests
 			Directory.Delete(root, true);
 		}
 
+		static void RipDiscWithDataTrack()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "d2p-cd-" + Guid.NewGuid().ToString("N"));
+			string cd = Path.Combine(root, "cd"), music = Path.Combine(root, "Music");
+			Directory.CreateDirectory(cd);
+			// Track 2 is a data track: no Track02.cda
+			File.WriteAllBytes(Path.Combine(cd, "Track01.cda"), new byte[176400]);
+			File.WriteAllBytes(Path.Combine(cd, "Track03.cda"), new byte[529200]);
+			Environment.SetEnvironmentVariable("D2P_CDROM_DRIVES", cd);
+
+			MainForm form = TrackListTests.Window();
+			typeof(MainForm).GetField("ripPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, music);
+			Directory.CreateDirectory(Path.Combine(root, "phone", StartTests.Field<string>(form, "defaultPathForPhoneFiles")));
+			typeof(MainForm).GetField("transferPathRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, Path.Combine(root, "phone"));
+			StartTests.Call(form, "sourceMenuItem_Click", StartTests.Field<MenuItem>(form, "audioCDMenuItem"), EventArgs.Empty);
+			StartTests.Call(form, "SetSourceFolder", cd);
+			StartTests.Field<CommonGUI.SNFolderView>(form, "sourceFolderView").SelectedFolder = cd;
+			TrackListTests.Pump(() => StartTests.Field<string>(form, "cddbAlbum") != null);
+			AppDomain.CurrentDomain.SetData("result", Rip(form, music).Replace('\\', '/'));
+			form.Close();
+			Environment.SetEnvironmentVariable("D2P_CDROM_DRIVES", null);
+			Directory.Delete(root, true);
+		}
+
+		[Test]
+		public void RipsEachAudioTrackOfADiscWithADataTrack()
+		{
+			Assert.AreEqual("Unknown Artist/Unknown Album/01 Track 01.mp3|Unknown Artist/Unknown Album/03 Track 03.mp3|",
+				TrackListTests.Run(RipDiscWithDataTrack));
+		}
+
 		[Test]
 		public void RipsIntoArtistAndAlbumFolders()
 		{

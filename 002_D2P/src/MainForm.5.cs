@@ -184,9 +184,9 @@ namespace D2P
             }
             
             // The array is sized from the CDDB track count, the drive's audio count or the number
-            // of files in the folder, in that order, while the loop below fills it from the drive.
-            // When these counts differ, entries stay null or the index runs past the end.
-            string[] cdAudioTrackPaths = new string[ cntAudioTracks ];
+            // of files in the folder, in that order, and at least to the drive's track count, so
+            // that the loop below can fill it from the drive whatever these counts are.
+            string[] cdAudioTrackPaths = new string[ Math.Max( cntAudioTracks, sourceDrive.GetNumTracks() ) ];
 
             int numAudioTracks = 0;
             int numTracks = sourceDrive.GetNumTracks();
@@ -195,9 +195,9 @@ namespace D2P
                 if ( sourceDrive.IsAudioTrack( i ) )
                 {
                     // Audio tracks are named by their 1-based track number with at least two
-                    // digits, for example Track03.cda; data tracks are skipped, so the array index
-                    // differs from the track number after a data track.
-                    cdAudioTrackPaths[numAudioTracks] = Path.Combine( this.sourcePath, string.Format( "Track{0:0#}.cda", i ) );
+                    // digits, for example Track03.cda, and stored at that number - 1, where RipCD
+                    // looks a row's track up; the entries of data tracks stay null.
+                    cdAudioTrackPaths[i-1] = Path.Combine( this.sourcePath, string.Format( "Track{0:0#}.cda", i ) );
                     numAudioTracks++;
                 }
             }
@@ -287,11 +287,10 @@ namespace D2P
                     try
                     {
                         MediaItem mediaItem =  this.fileListView.Items[i].Tag as MediaItem;
-                        // mediaItem.Track is 1-based. The runtime uses the row position i+1
-                        // instead, so the two match only while the rows are in track order, which
-                        // the sort on column 2 above is meant to ensure.
+                        // mediaItem.Track is 1-based; the source path and the runtime are both
+                        // taken by it, whatever the row position.
                         string sourceFilePath = cdAudioTrackPaths[mediaItem.Track-1];
-                        mediaItem.Runtime = this.sourceDrive.GetTrackLength(i+1);
+                        mediaItem.Runtime = this.sourceDrive.GetTrackLength(mediaItem.Track);
 
                         // verify destination drive has enough room for all selected tracks
                         long estFileSize = EstimatedFileSize( mediaItem );
