@@ -138,6 +138,35 @@ namespace D2P.Tests
 		}
 
 		[Test]
+		public void TransferKeepsTheNameWhenTheFoldersFillThePhonePath()
+		{
+			string src = Path.Combine(Phone, "src"), artist = new string('a', 40), album = new string('b', 40);
+			Directory.CreateDirectory(src);
+			Directory.CreateDirectory(Path.Combine(Phone, Deep));
+			Tone(Path.Combine(src, "lo.mp3"), "-metadata title=Lo -metadata artist=" + artist + " -metadata album=" + album + " -metadata track=3 -b:a 64k");
+
+			Assert.AreEqual("idle", Run(DeepTransfer));
+
+			// (the artist and album folders are cut to 38 characters)
+			Assert.IsTrue(File.Exists(Path.Combine(Phone, Deep, artist.Substring(2), album.Substring(2), "03 Lo.mp3")));
+		}
+
+		/// <summary>A phone music folder deep enough that its artist and album folders leave no room for a name.</summary>
+		const string Deep = "MSSEMC/Media files/audio";
+
+		static void DeepTransfer()
+		{
+			MainForm form = NewForm();
+			typeof(MainForm).GetField("defaultPathForPhoneFiles", Private).SetValue(form, Deep);
+			Call(form, "UpdateBitRate", 2);		// 128 kbps
+			Call(form, "ImportAllFilesAndFolders", new object[] { new string[] { Path.Combine(Phone, "src") } });
+			Until(() => StartTests.Field<int>(form, "fileImportDepth") == 0);
+			Call(form, "TranscodeFiles");
+			Until(() => !(bool)Call(form, "RippingOrTransfering"));
+			AppDomain.CurrentDomain.SetData("result", (bool)Call(form, "RippingOrTransfering") ? "busy" : "idle");
+		}
+
+		[Test]
 		public void ShuffleAndShuffleAndFillEmptyingThePhoneFirst()
 		{
 			string album = Path.Combine(Phone, "src", "album");

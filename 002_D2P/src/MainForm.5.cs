@@ -428,11 +428,14 @@ namespace D2P
                 // Shortens only the file name so the full path fits PHONEMAXPATH; the 3 extra
                 // characters are kept as slack. Example: with PHONEMAXPATH 100, a folder path of
                 // 80 and ".mp3", the name keeps 100 - 80 - 4 - 3 = 13 characters before the
-                // extension is added back. A folder path near the limit makes this length zero or
-                // negative and Substring throws.
+                // extension is added back. A folder path near the limit leaves no room, and the
+                // name is then kept whole.
                 int fileLength = PHONEMAXPATH - folderPath.Length - ext.Length - 3;
-                destPath = Path.Combine(folderPath, mediaFileName.Substring(0,fileLength));
-                destPath += ext;
+                if (fileLength > 0)
+                {
+                    destPath = Path.Combine(folderPath, mediaFileName.Substring(0,fileLength));
+                    destPath += ext;
+                }
             }
 
             return FileTools.ValidateFilePath( destPath );
