@@ -107,6 +107,29 @@ namespace D2P.Tests
 			Assert.AreEqual("Alpha|Beta|Delta|Epsilon|Gamma; Alpha|Beta|Delta|Epsilon|Gamma; 5 files (0.0 MB)", Run(AddFolderTwice));
 		}
 
+		static void AddLoopingPlaylists()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "d2p-loop-" + Guid.NewGuid().ToString("N"));
+			Wav(dir, "a.wav", "Alpha");
+			Wav(dir, "b.wav", "Beta");
+			File.WriteAllText(Path.Combine(dir, "self.m3u"), "a.wav\nself.m3u\n");
+			File.WriteAllText(Path.Combine(dir, "ping.m3u"), "b.wav\npong.m3u\n");
+			File.WriteAllText(Path.Combine(dir, "pong.m3u"), "ping.m3u\n");
+
+			MainForm form = Window();
+			StartTests.Call(form, "ImportAllFilesAndFolders", (object)new string[] { Path.Combine(dir, "self.m3u"), Path.Combine(dir, "ping.m3u") });
+			Pump(() => StartTests.Field<int>(form, "fileImportDepth") == 0 && StartTests.Field<Control>(form, "addButton").Visible);
+			AppDomain.CurrentDomain.SetData("result", Column(form, 0));
+			form.Close();
+			Directory.Delete(dir, true);
+		}
+
+		[Test]
+		public void AddsPlaylistsThatListThemselvesOrEachOther()
+		{
+			Assert.AreEqual("Alpha|Beta", Run(AddLoopingPlaylists));
+		}
+
 		static MediaItem Item(MainForm form, string file, string title, string artist, string album, int track, int runtime)
 		{
 			MediaItem mi = new MediaItem(Path.Combine(Path.GetTempPath(), file));

@@ -153,6 +153,9 @@ namespace D2P {
 		ArrayList				shufflePathList				= null;
 		long					shuffleMaxSpace				= 0;
 		bool					shuffleAndFill				= false;
+		// Playlists being followed by this thread's import
+		[ThreadStatic]
+		static ArrayList		importPlaylists;
 
 		// Adding/removing shell node icons
 		AutoResetEvent			fileImportDone;
@@ -1013,7 +1016,12 @@ namespace D2P {
 				}
 			}
 
-			if(playlist != null) {
+			if(importPlaylists == null)
+				importPlaylists = new ArrayList();
+			// A playlist that is already being followed (one that lists itself, or two that list
+			// each other) is not followed again.
+			if(playlist != null && !importPlaylists.Contains(filePath)) {
+				importPlaylists.Add(filePath);
 				string playlistDir = Path.GetDirectoryName(filePath);
 				// Relative entries are resolved against the playlist's folder. Each entry goes
 				// back through ImportFile, so nested playlists are followed, and an entry that
@@ -1028,6 +1036,7 @@ namespace D2P {
 					catch {
 					}
 				}
+				importPlaylists.Remove(filePath);
 			}
 		}
 #endregion
