@@ -167,6 +167,28 @@ namespace D2P.Tests
 		}
 
 		[Test]
+		public void TransferKeepsTracksOfOneNameFromTwoAlbums()
+		{
+			string src = Path.Combine(Phone, "src");
+			Directory.CreateDirectory(Path.Combine(src, "a"));
+			Directory.CreateDirectory(Path.Combine(src, "b"));
+			// Both re-encoded, under the same name in the temp folder
+			Tone(Path.Combine(src, "a", "i.mp3"), "-metadata title=Intro -metadata artist=Art -metadata album=A -metadata track=1 -af apad=whole_dur=20 -b:a 192k");
+			Tone(Path.Combine(src, "b", "i.mp3"), "-metadata title=Intro -metadata artist=Art -metadata album=B -metadata track=1 -b:a 192k");
+
+			Assert.AreEqual("idle", Run(Transfer));
+
+			Assert.AreEqual(20, Seconds(Path.Combine(music, "Art", "A", "01 Intro.mp3")));
+			Assert.AreEqual(2, Seconds(Path.Combine(music, "Art", "B", "01 Intro.mp3")));
+		}
+
+		static int Seconds(string path)
+		{
+			using (TagLib.File file = TagLib.File.Create(path))
+				return (int)Math.Round(file.Properties.Duration.TotalSeconds);
+		}
+
+		[Test]
 		public void ShuffleAndShuffleAndFillEmptyingThePhoneFirst()
 		{
 			string album = Path.Combine(Phone, "src", "album");

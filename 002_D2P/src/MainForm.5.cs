@@ -492,11 +492,15 @@ namespace D2P
                 string localFilePath = Path.Combine( hiddenTmpFolder, fileName );
 
                 // playlist items can result in filename colisions; if so, just add a few temp chars
-                if ( File.Exists( localFilePath ) )
+                // (a name queued for an earlier track collides too, though its file is not written yet)
+                bool nameQueued = false;
+                foreach ( ITranscode queued in this.transcodeMgr.Items )
+                    nameQueued |= String.Compare( queued.DestinationFilePath, localFilePath, true ) == 0;
+                if ( nameQueued || File.Exists( localFilePath ) )
                 {
-                    // GetTempFileName creates an empty .tmp file that is left behind; only its
-                    // name is reused, with the extension of the track.
-                    localFilePath = Path.GetTempFileName();
+                    // A random name, which creates no file, in the same folder, with the extension
+                    // of the track.
+                    localFilePath = Path.Combine( hiddenTmpFolder, Path.GetRandomFileName() );
                     localFilePath = Path.ChangeExtension( localFilePath, Path.GetExtension( fileName ) );
                 }
 
