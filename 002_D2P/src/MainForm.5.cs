@@ -43,18 +43,17 @@ namespace D2P
             if ( transferPath != null && !Directory.Exists( transferPath ) )
                 Directory.CreateDirectory( transferPath );
 
-            shuffleAndFill = true;
-
             string msg = ResourceMgr.Main.Localized( "Are you sure you wish to delete all tracks in the Music folder?" );
             if ( System.Windows.Forms.DialogResult.No == MessageBox.Show( this, msg, ResourceMgr.Main.Localized("Disc2Phone"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning ) )
                 return;
+
+            shuffleAndFill = true;
 
             Cursor cur = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
 
             // Files are sent to the recycle bin before the shuffle, so a fill starts from an empty
-            // music folder. shuffleAndFill is set before the confirmation, so the flag stays set
-            // even if the user answers No.
+            // music folder. shuffleAndFill is set only once the user has answered Yes.
             RemoveAllMusicFiles( transferPathRoot );
 
             UpdateTransferListView();

@@ -369,10 +369,10 @@ namespace D2P {
 
 			cddbUIOptions.ParentHWND = (int)sourceFolderView.Handle;
 
-			int width  = cddbUIOptions.Right;
-			int height = cddbUIOptions.Bottom;
+			int width  = cddbUIOptions.Right - cddbUIOptions.Left;
+			int height = cddbUIOptions.Bottom - cddbUIOptions.Top;
 
-			// The dialog keeps its current width and height, taken from Right and Bottom, and is
+			// The dialog keeps its current width and height, taken from its edges, and is
 			// centred over the folder view. Example: a 600x400 view and a 300x200 dialog give Left
 			// 150, Top 100, Right 450, Bottom 300.
 			cddbUIOptions.Left = (sourceFolderView.Size.Width - width)/2;
@@ -767,9 +767,9 @@ namespace D2P {
 		string FolderPathTail(string folderPath)
 		{
 			int pos = folderPath.LastIndexOf('\\') + 1;
-			// A slash at index 2 or less, as in "C:\", makes pos 3 or less, so a drive root is
-			// returned whole instead of as an empty tail.
-			if(pos > 3) {
+			// A drive root, as in "C:\", has nothing after its slash, so it is returned whole
+			// instead of as an empty tail; "C:\Music" gives "Music".
+			if(pos >= 3 && folderPath.Length > 3) {
 				string tail = folderPath.Substring(pos, folderPath.Length - pos);
 				return tail;
 			}
@@ -856,7 +856,7 @@ namespace D2P {
 			// Characters that are not valid in file names, and dots, become spaces. Trailing
 			// spaces and dots are then trimmed, because Windows does not keep them at the end of a
 			// name.
-			string str = Regex.Replace(inStr, @"[?\/%*<>|:.]", " ");
+			string str = Regex.Replace(inStr, @"[?\\/%*<>|:.]", " ");
 			str = str.Replace("\n", "");
 			str = str.Replace("\"", "'");
 			str = str.Replace("\"", "'");
