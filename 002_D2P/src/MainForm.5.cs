@@ -43,18 +43,17 @@ namespace D2P
             if ( transferPath != null && !Directory.Exists( transferPath ) )
                 Directory.CreateDirectory( transferPath );
 
-            shuffleAndFill = true;
-
             string msg = ResourceMgr.Main.Localized( "Are you sure you wish to delete all tracks in the Music folder?" );
             if ( System.Windows.Forms.DialogResult.No == MessageBox.Show( this, msg, ResourceMgr.Main.Localized("Disc2Phone"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning ) )
                 return;
+
+            shuffleAndFill = true;
 
             Cursor cur = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
 
             // Files are sent to the recycle bin before the shuffle, so a fill starts from an empty
-            // music folder. shuffleAndFill is set before the confirmation, so the flag stays set
-            // even if the user answers No.
+            // music folder. shuffleAndFill is set only once the user has answered Yes.
             RemoveAllMusicFiles( transferPathRoot );
 
             UpdateTransferListView();
@@ -184,9 +183,9 @@ namespace D2P
             }
             
             // The array is sized from the CDDB track count, the drive's audio count or the number
-            // of files in the folder, in that order, while the loop below fills it from the drive.
-            // When these counts differ, entries stay null or the index runs past the end.
-            string[] cdAudioTrackPaths = new string[ cntAudioTracks ];
+            // of files in the folder, in that order, and at least to the drive's track count, so
+            // that the loop below can fill it from the drive whatever these counts are.
+            string[] cdAudioTrackPaths = new string[ Math.Max( cntAudioTracks, sourceDrive.GetNumTracks() ) ];
 
             int numAudioTracks = 0;
             int numTracks = sourceDrive.GetNumTracks();
@@ -195,9 +194,9 @@ namespace D2P
                 if ( sourceDrive.IsAudioTrack( i ) )
                 {
                     // Audio tracks are named by their 1-based track number with at least two
-                    // digits, for example Track03.cda; data tracks are skipped, so the array index
-                    // differs from the track number after a data track.
-                    cdAudioTrackPaths[numAudioTracks] = Path.Combine( this.sourcePath, string.Format( "Track{0:0#}.cda", i ) );
+                    // digits, for example Track03.cda, and stored at that number - 1, where RipCD
+                    // looks a row's track up; the entries of data tracks stay null.
+                    cdAudioTrackPaths[i-1] = Path.Combine( this.sourcePath, string.Format( "Track{0:0#}.cda", i ) );
                     numAudioTracks++;
                 }
             }
@@ -287,11 +286,10 @@ namespace D2P
                     try
                     {
                         MediaItem mediaItem =  this.fileListView.Items[i].Tag as MediaItem;
-                        // mediaItem.Track is 1-based. The runtime uses the row position i+1
-                        // instead, so the two match only while the rows are in track order, which
-                        // the sort on column 2 above is meant to ensure.
+                        // mediaItem.Track is 1-based; the source path and the runtime are both
+                        // taken by it, whatever the row position.
                         string sourceFilePath = cdAudioTrackPaths[mediaItem.Track-1];
-                        mediaItem.Runtime = this.sourceDrive.GetTrackLength(i+1);
+                        mediaItem.Runtime = this.sourceDrive.GetTrackLength(mediaItem.Track);
 
                         // verify destination drive has enough room for all selected tracks
                         long estFileSize = EstimatedFileSize( mediaItem );
@@ -429,11 +427,14 @@ namespace D2P
                 // Shortens only the file name so the full path fits PHONEMAXPATH; the 3 extra
                 // characters are kept as slack. Example: with PHONEMAXPATH 100, a folder path of
                 // 80 and ".mp3", the name keeps 100 - 80 - 4 - 3 = 13 characters before the
-                // extension is added back. A folder path near the limit makes this length zero or
-                // negative and Substring throws.
+                // extension is added back. A folder path near the limit leaves no room, and the
+                // name is then kept whole.
                 int fileLength = PHONEMAXPATH - folderPath.Length - ext.Length - 3;
-                destPath = Path.Combine(folderPath, mediaFileName.Substring(0,fileLength));
-                destPath += ext;
+                if (fileLength > 0)
+                {
+                    destPath = Path.Combine(folderPath, mediaFileName.Substring(0,fileLength));
+                    destPath += ext;
+                }
             }
 
             return FileTools.ValidateFilePath( destPath );
@@ -490,11 +491,15 @@ namespace D2P
                 string localFilePath = Path.Combine( hiddenTmpFolder, fileName );
 
                 // playlist items can result in filename colisions; if so, just add a few temp chars
-                if ( File.Exists( localFilePath ) )
+                // (a name queued for an earlier track collides too, though its file is not written yet)
+                bool nameQueued = false;
+                foreach ( ITranscode queued in this.transcodeMgr.Items )
+                    nameQueued |= String.Compare( queued.DestinationFilePath, localFilePath, true ) == 0;
+                if ( nameQueued || File.Exists( localFilePath ) )
                 {
-                    // GetTempFileName creates an empty .tmp file that is left behind; only its
-                    // name is reused, with the extension of the track.
-                    localFilePath = Path.GetTempFileName();
+                    // A random name, which creates no file, in the same folder, with the extension
+                    // of the track.
+                    localFilePath = Path.Combine( hiddenTmpFolder, Path.GetRandomFileName() );
                     localFilePath = Path.ChangeExtension( localFilePath, Path.GetExtension( fileName ) );
                 }
 
