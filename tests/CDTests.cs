@@ -37,6 +37,19 @@ namespace D2P.Tests
 			return files;
 		}
 
+		/// <summary>
+		/// The main window in Audio CD mode, ripping into music and with its phone under root.
+		/// </summary>
+		static MainForm AudioCDWindow(string root, string music)
+		{
+			MainForm form = TrackListTests.Window();
+			typeof(MainForm).GetField("ripPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, music);
+			Directory.CreateDirectory(Path.Combine(root, "phone", StartTests.Field<string>(form, "defaultPathForPhoneFiles")));
+			typeof(MainForm).GetField("transferPathRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, Path.Combine(root, "phone"));
+			StartTests.Call(form, "sourceMenuItem_Click", StartTests.Field<MenuItem>(form, "audioCDMenuItem"), EventArgs.Empty);
+			return form;
+		}
+
 		static void RipWithAndWithoutDiscFile()
 		{
 			string root = Path.Combine(Path.GetTempPath(), "d2p-cd-" + Guid.NewGuid().ToString("N"));
@@ -50,11 +63,7 @@ namespace D2P.Tests
 			Environment.SetEnvironmentVariable("D2P_CDROM_DRIVES", cd);
 			Environment.SetEnvironmentVariable("D2P_CDDB_DIR", cddb);
 
-			MainForm form = TrackListTests.Window();
-			typeof(MainForm).GetField("ripPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, music);
-			Directory.CreateDirectory(Path.Combine(root, "phone", StartTests.Field<string>(form, "defaultPathForPhoneFiles")));
-			typeof(MainForm).GetField("transferPathRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, Path.Combine(root, "phone"));
-			StartTests.Call(form, "sourceMenuItem_Click", StartTests.Field<MenuItem>(form, "audioCDMenuItem"), EventArgs.Empty);
+			MainForm form = AudioCDWindow(root, music);
 			string log = StartTests.Field<Control>(form, "insertCDPleaseLabel").Visible + " ";
 
 			// The user picks the drive in the tree; the lookup's answer comes on the UI thread
@@ -87,11 +96,7 @@ namespace D2P.Tests
 			File.WriteAllBytes(Path.Combine(cd, "Track03.cda"), new byte[529200]);
 			Environment.SetEnvironmentVariable("D2P_CDROM_DRIVES", cd);
 
-			MainForm form = TrackListTests.Window();
-			typeof(MainForm).GetField("ripPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, music);
-			Directory.CreateDirectory(Path.Combine(root, "phone", StartTests.Field<string>(form, "defaultPathForPhoneFiles")));
-			typeof(MainForm).GetField("transferPathRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, Path.Combine(root, "phone"));
-			StartTests.Call(form, "sourceMenuItem_Click", StartTests.Field<MenuItem>(form, "audioCDMenuItem"), EventArgs.Empty);
+			MainForm form = AudioCDWindow(root, music);
 			StartTests.Call(form, "SetSourceFolder", cd);
 			StartTests.Field<CommonGUI.SNFolderView>(form, "sourceFolderView").SelectedFolder = cd;
 			TrackListTests.Pump(() => StartTests.Field<string>(form, "cddbAlbum") != null);

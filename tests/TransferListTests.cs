@@ -128,7 +128,12 @@ namespace D2P.Tests
 
 		static void Transfer()
 		{
-			MainForm form = NewForm();
+			TransferIn(NewForm());
+		}
+
+		/// <summary>Adds the phone's src folder to the track list at 128 kbps and transfers it.</summary>
+		static void TransferIn(MainForm form)
+		{
 			Call(form, "UpdateBitRate", 2);		// 128 kbps
 			Call(form, "ImportAllFilesAndFolders", new object[] { new string[] { Path.Combine(Phone, "src") } });
 			Until(() => StartTests.Field<int>(form, "fileImportDepth") == 0);
@@ -158,12 +163,7 @@ namespace D2P.Tests
 		{
 			MainForm form = NewForm();
 			typeof(MainForm).GetField("defaultPathForPhoneFiles", Private).SetValue(form, Deep);
-			Call(form, "UpdateBitRate", 2);		// 128 kbps
-			Call(form, "ImportAllFilesAndFolders", new object[] { new string[] { Path.Combine(Phone, "src") } });
-			Until(() => StartTests.Field<int>(form, "fileImportDepth") == 0);
-			Call(form, "TranscodeFiles");
-			Until(() => !(bool)Call(form, "RippingOrTransfering"));
-			AppDomain.CurrentDomain.SetData("result", (bool)Call(form, "RippingOrTransfering") ? "busy" : "idle");
+			TransferIn(form);
 		}
 
 		[Test]
