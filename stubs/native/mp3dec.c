@@ -1,5 +1,5 @@
 /* Replacement for the native MP3 decoder mp3dec.dll (outside code that can't be had here):
- * exports the mp3dec2* entry points that 002_D2P/src/MP3.cs declares, with the structs laid out as
+ * exports the mp3dec2* entry points that D2P/MP3.cs declares, with the structs laid out as
  * MP3.cs marshals them, and decodes through Debian's libmpg123. A decoder context keeps its
  * decoder's number (a small integer) in lpClientData. */
 #include <string.h>

@@ -1,5 +1,5 @@
 /* Replacement for the native MP3 encoder mp3enc.dll (outside code that can't be had here):
- * exports the mp3EncDll* entry points of 002_D2P/src/MP3.cs that the program calls, with the structs laid out as
+ * exports the mp3EncDll* entry points of D2P/MP3.cs that the program calls, with the structs laid out as
  * MP3.cs marshals them, and encodes through Debian's libmp3lame. Handles are small integers. */
 #include <stdlib.h>
 #include <string.h>
