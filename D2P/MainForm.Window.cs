@@ -54,7 +54,7 @@ namespace D2P
 			selectedFilesFormatStr = ResourceMgr.Main.Localized("{0} of {1} files selected ({2:0.0} MB)");
 			allFilesFormatStr = ResourceMgr.Main.Localized("{0} files ({1:0.0} MB)");
 
-			// Track list: one column per comparer of MainForm.7.cs, in this order (Title, Artist,
+			// Track list: one column per comparer of MainForm.Comparers.cs, in this order (Title, Artist,
 			// Album with AlbumTrackCompare, Track, Time, Size, File name), then the progress column.
 			fileListViewColumns = new SNColumn[] {
 				NewColumn("Title", "Title", 150),

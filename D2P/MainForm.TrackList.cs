@@ -394,7 +394,7 @@ namespace D2P
 		}
 
 		/// <summary>
-		/// The comparer of MainForm.7.cs for the track list column of that name; null for the
+		/// The comparer of MainForm.Comparers.cs for the track list column of that name; null for the
 		/// progress column, which keeps the order the tracks were added in.
 		/// </summary>
 		static IComparer FileComparer(string column)
