@@ -317,11 +317,11 @@ namespace D2P {
 		{
 			StringBuilder volName = new StringBuilder(256);
 			StringBuilder fileSystemNameBuffer = new StringBuilder(256);
-			uint systemFlags;
+			uint maxComponentLength;
 			uint fileSystemFlags;
 			uint serialNum;
 
-			FileTools.GetVolumeInformation (drivePath, volName, 255, out serialNum, out systemFlags, out fileSystemFlags, fileSystemNameBuffer, 255);
+			FileTools.GetVolumeInformation (drivePath, volName, 255, out serialNum, out maxComponentLength, out fileSystemFlags, fileSystemNameBuffer, 255);
 
 			return volName.ToString();
 		}
