@@ -328,19 +328,19 @@ namespace D2P {
 
 		bool FileImportAbort {
 			get {
-				bool flag = false;
+				bool abort = false;
 				// The lock is waited on for 250 ms at most. If it cannot be taken, the getter
 				// reports false and the setter drops the value, so an abort request can be lost
 				// under contention.
 				if(Monitor.TryEnter(syncObj, 250)) {
 					try {
-						flag = fileImportAbort;
+						abort = fileImportAbort;
 					}
 					finally {
 						Monitor.Exit(syncObj);
 					}
 				}
-				return flag;
+				return abort;
 			}
 			set {
 				if(Monitor.TryEnter(syncObj, 250)) {
