@@ -459,7 +459,7 @@ namespace D2P {
 			}
 
 			// Setting CDDB options language
-			cddbOptions.Language = (string)ResourceMgr.String("1");
+			cddbOptions.Language = ResourceMgr.String("1");
 			
 			// Setting CDDB to send application AppInternalProgress events for music database query progress bar
 			// 0:I don't want to hear about music database query progress.
