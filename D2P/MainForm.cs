@@ -698,7 +698,7 @@ namespace D2P {
 			string[] removableDrives = GetRemovableDrives();
 
 			int foundCount = 0;
-			string driveCount = "";
+			string lastPhoneDrive = "";
 			// An existing transfer path is kept. Otherwise the first drive that already has the
 			// phone folder wins, and failing that the last phone drive found in the loop below,
 			// where the folder is created.
@@ -713,7 +713,7 @@ namespace D2P {
 			{
 				if ( Directory.Exists(drive) && IsDriveForPhone(drive) && FileTools.DriveFreeSpace(drive) > 0) {
 
-					driveCount = drive;
+					lastPhoneDrive = drive;
 
 					foundCount++;
 					string driveLabel = GetVolName(drive);
@@ -744,9 +744,8 @@ namespace D2P {
 			}
 
 			// Use Removable Drive plus Mediabox folder name as default transfer destination
-			if(!foundTransferPath && driveCount != string.Empty) {
-				string tmpPath = Path.Combine(driveCount, defaultPathForPhoneFiles);
-				SetTransferPath(tmpPath);
+			if(!foundTransferPath && lastPhoneDrive != string.Empty) {
+				SetTransferPath(Path.Combine(lastPhoneDrive, defaultPathForPhoneFiles));
 			}
 		}
 
