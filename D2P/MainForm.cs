@@ -866,24 +866,24 @@ namespace D2P {
 
 		string CreateMediaFileName(MediaItem mi) 
 		{
-			string path = mi.Title;
+			string title = mi.Title;
 			
-			if(path == null || path.Length < 1) {
+			if(title == null || title.Length < 1) {
 				// Untitled tracks are named by their number, padded to two digits: track 7 gives
 				// "Track 07".
-				path = string.Format(ResourceMgr.Main.Localized("Track {0:0#}"), mi.Track);
+				title = string.Format(ResourceMgr.Main.Localized("Track {0:0#}"), mi.Track);
 			}
 
-			path = ValidateTag (path);	// To be safe
+			title = ValidateTag (title);	// To be safe
 
 			string fileName;
 
 			if(mi.TargetIsMP3()) {
 				if(mi.Track > 0) {
-					fileName = FileTools.ValidateFilePath(string.Format(ResourceMgr.String("{0:0#} {1}.mp3"), mi.Track, path));
+					fileName = FileTools.ValidateFilePath(string.Format(ResourceMgr.String("{0:0#} {1}.mp3"), mi.Track, title));
 				}
 				else {
-					fileName = FileTools.ValidateFilePath(string.Format(ResourceMgr.String("{0}.mp3"), path));
+					fileName = FileTools.ValidateFilePath(string.Format(ResourceMgr.String("{0}.mp3"), title));
 				}
 			} else {
 				// Files that are not converted to MP3 keep their source file name.
