@@ -769,8 +769,7 @@ namespace D2P {
 			// A drive root, as in "C:\", has nothing after its slash, so it is returned whole
 			// instead of as an empty tail; "C:\Music" gives "Music".
 			if(pos >= 3 && folderPath.Length > 3) {
-				string tail = folderPath.Substring(pos, folderPath.Length - pos);
-				return tail;
+				return folderPath.Substring(pos, folderPath.Length - pos);
 			}
 			else {
 				return folderPath;
@@ -1029,8 +1028,7 @@ namespace D2P {
 					string pliPath = Path.IsPathRooted(pli.FilePath) ? pli.FilePath :
 						Path.Combine(playlistDir, pli.FilePath);
 					try {
-						FileInfo fileInfo = new FileInfo(pliPath);
-						ImportFile(fileInfo.FullName);
+						ImportFile(new FileInfo(pliPath).FullName);
 					}
 					catch {
 					}
