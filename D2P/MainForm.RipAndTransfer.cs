@@ -526,7 +526,7 @@ namespace D2P
                     // CBR_NOCHANGE has no source MP3 rate to keep for WAV input, so 128000 is used
                     // in its place.
                     if ( transWAVToMP3 != null)
-                        transWAVToMP3.BitRate = (TranscodeWAVToMP3.EBitRates.CBR_NOCHANGE == encBitRate) ? 128000 : (int)encBitRate;
+                        transWAVToMP3.BitRate = (TranscodeWAVToMP3.EBitRates.CBR_NOCHANGE == encBitRate) ? (int)TranscodeWAVToMP3.EBitRates.CBR_128K : (int)encBitRate;
 
                     TranscodeWMAToMP3 transWMAToMP3 = (trans as TranscodeWMAToMP3);
                     if ( transWMAToMP3 != null)
