@@ -231,9 +231,9 @@ namespace D2P
 
                 StopAllPlayback();
 
-                long destFolderFreeSpace = -1;
+                long transferFreeSpace = -1;
                 if ( transferPath != null && Directory.Exists( transferPath ) )
-                    destFolderFreeSpace = FileTools.DriveFreeSpace(transferPathRoot);
+                    transferFreeSpace = FileTools.DriveFreeSpace(transferPathRoot);
 
                 if (transferPath != null && !Directory.Exists(transferPath))
                     Directory.CreateDirectory(transferPath);
@@ -325,7 +325,7 @@ namespace D2P
                     string msg = String.Format(ResourceMgr.Main.Localized("Not enough space in '{0}'. Some tracks may not be extracted."), this.destFolder);
                     dlgRes = MessageBox.Show(this, msg, ResourceMgr.Main.Localized("Disc2Phone Warning"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                 }
-                else if (this.showWarningMessages && (requiredFreeSpace > destFolderFreeSpace) && destFolderFreeSpace >= 0)
+                else if (this.showWarningMessages && (requiredFreeSpace > transferFreeSpace) && transferFreeSpace >= 0)
                 {
                     // inform user if host has insufficient free space
                     string msg = String.Format(ResourceMgr.Main.Localized("Drive {0} does not have enough space"), this.transferPathRoot);
