@@ -317,30 +317,30 @@ namespace D2P {
 		{
 			StringBuilder volName = new StringBuilder(256);
 			StringBuilder fileSystemNameBuffer = new StringBuilder(256);
-			uint systemFlags;
+			uint maxComponentLength;
 			uint fileSystemFlags;
 			uint serialNum;
 
-			FileTools.GetVolumeInformation (drivePath, volName, 255, out serialNum, out systemFlags, out fileSystemFlags, fileSystemNameBuffer, 255);
+			FileTools.GetVolumeInformation (drivePath, volName, 255, out serialNum, out maxComponentLength, out fileSystemFlags, fileSystemNameBuffer, 255);
 
 			return volName.ToString();
 		}
 
 		bool FileImportAbort {
 			get {
-				bool flag = false;
+				bool abort = false;
 				// The lock is waited on for 250 ms at most. If it cannot be taken, the getter
 				// reports false and the setter drops the value, so an abort request can be lost
 				// under contention.
 				if(Monitor.TryEnter(syncObj, 250)) {
 					try {
-						flag = fileImportAbort;
+						abort = fileImportAbort;
 					}
 					finally {
 						Monitor.Exit(syncObj);
 					}
 				}
-				return flag;
+				return abort;
 			}
 			set {
 				if(Monitor.TryEnter(syncObj, 250)) {
@@ -459,7 +459,7 @@ namespace D2P {
 			}
 
 			// Setting CDDB options language
-			cddbOptions.Language = (string)ResourceMgr.String("1");
+			cddbOptions.Language = ResourceMgr.String("1");
 			
 			// Setting CDDB to send application AppInternalProgress events for music database query progress bar
 			// 0:I don't want to hear about music database query progress.
@@ -698,7 +698,7 @@ namespace D2P {
 			string[] removableDrives = GetRemovableDrives();
 
 			int foundCount = 0;
-			string driveCount = "";
+			string lastPhoneDrive = "";
 			// An existing transfer path is kept. Otherwise the first drive that already has the
 			// phone folder wins, and failing that the last phone drive found in the loop below,
 			// where the folder is created.
@@ -713,7 +713,7 @@ namespace D2P {
 			{
 				if ( Directory.Exists(drive) && IsDriveForPhone(drive) && FileTools.DriveFreeSpace(drive) > 0) {
 
-					driveCount = drive;
+					lastPhoneDrive = drive;
 
 					foundCount++;
 					string driveLabel = GetVolName(drive);
@@ -744,9 +744,8 @@ namespace D2P {
 			}
 
 			// Use Removable Drive plus Mediabox folder name as default transfer destination
-			if(!foundTransferPath && driveCount != string.Empty) {
-				string tmpPath = Path.Combine(driveCount, defaultPathForPhoneFiles);
-				SetTransferPath(tmpPath);
+			if(!foundTransferPath && lastPhoneDrive != string.Empty) {
+				SetTransferPath(Path.Combine(lastPhoneDrive, defaultPathForPhoneFiles));
 			}
 		}
 
@@ -770,8 +769,7 @@ namespace D2P {
 			// A drive root, as in "C:\", has nothing after its slash, so it is returned whole
 			// instead of as an empty tail; "C:\Music" gives "Music".
 			if(pos >= 3 && folderPath.Length > 3) {
-				string tail = folderPath.Substring(pos, folderPath.Length - pos);
-				return tail;
+				return folderPath.Substring(pos, folderPath.Length - pos);
 			}
 			else {
 				return folderPath;
@@ -867,24 +865,24 @@ namespace D2P {
 
 		string CreateMediaFileName(MediaItem mi) 
 		{
-			string path = mi.Title;
+			string title = mi.Title;
 			
-			if(path == null || path.Length < 1) {
+			if(title == null || title.Length < 1) {
 				// Untitled tracks are named by their number, padded to two digits: track 7 gives
 				// "Track 07".
-				path = string.Format(ResourceMgr.Main.Localized("Track {0:0#}"), mi.Track);
+				title = string.Format(ResourceMgr.Main.Localized("Track {0:0#}"), mi.Track);
 			}
 
-			path = ValidateTag (path);	// To be safe
+			title = ValidateTag (title);	// To be safe
 
 			string fileName;
 
 			if(mi.TargetIsMP3()) {
 				if(mi.Track > 0) {
-					fileName = FileTools.ValidateFilePath(string.Format(ResourceMgr.String("{0:0#} {1}.mp3"), mi.Track, path));
+					fileName = FileTools.ValidateFilePath(string.Format(ResourceMgr.String("{0:0#} {1}.mp3"), mi.Track, title));
 				}
 				else {
-					fileName = FileTools.ValidateFilePath(string.Format(ResourceMgr.String("{0}.mp3"), path));
+					fileName = FileTools.ValidateFilePath(string.Format(ResourceMgr.String("{0}.mp3"), title));
 				}
 			} else {
 				// Files that are not converted to MP3 keep their source file name.
@@ -1030,8 +1028,7 @@ namespace D2P {
 					string pliPath = Path.IsPathRooted(pli.FilePath) ? pli.FilePath :
 						Path.Combine(playlistDir, pli.FilePath);
 					try {
-						FileInfo fileInfo = new FileInfo(pliPath);
-						ImportFile(fileInfo.FullName);
+						ImportFile(new FileInfo(pliPath).FullName);
 					}
 					catch {
 					}
