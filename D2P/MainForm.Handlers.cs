@@ -545,8 +545,7 @@ namespace D2P
 					int deltaY = mousePoint.Y - this.mouseDownPoint.Y;
 					if (deltaX != 0 || deltaY != 0)
 					{
-						Point p = new Point(Left + deltaX, Top + deltaY);
-						Location = p;
+						Location = new Point(Left + deltaX, Top + deltaY);
 						this.Refresh();
 						dragClick = false;
 					}
