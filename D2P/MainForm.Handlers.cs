@@ -813,7 +813,7 @@ namespace D2P
 			menuItem.Checked = true;
 			// The menu index doubles as the EMusicSource value. It is clamped at 7, so every item
 			// from the eighth on maps to the same source.
-			musicSource = (EMusicSource)Math.Min(menuItem.Index, 7);
+			musicSource = (EMusicSource)Math.Min(menuItem.Index, (int)EMusicSource.BrowseMostRecent5);
 			UpdateSource();
 		}
 
