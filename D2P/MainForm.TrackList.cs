@@ -478,7 +478,7 @@ namespace D2P
 			long byteRate = encByteRate;
 			if (encBitRate == TranscodeWAVToMP3.EBitRates.CBR_NOCHANGE)
 			{
-				byteRate = (ext == ".wma" ? mediaFile.Bitrate : 128000) / 8;
+				byteRate = (ext == ".wma" ? mediaFile.Bitrate : (int)TranscodeWAVToMP3.EBitRates.CBR_128K) / 8;
 			}
 			else if (ext == ".wma")
 			{
