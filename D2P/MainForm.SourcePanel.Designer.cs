@@ -85,7 +85,7 @@ namespace D2P
       this.sourcePanel.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("sourcePanel.Dock")));
       this.sourcePanel.Enabled = ((bool)(resources.GetObject("sourcePanel.Enabled")));
       this.sourcePanel.Font = ((System.Drawing.Font)(resources.GetObject("sourcePanel.Font")));
-      this.sourcePanel.GradientBackground = ((CommonGUI.EGradientStyle)(0));
+      this.sourcePanel.GradientBackground = CommonGUI.EGradientStyle.None;
       this.sourcePanel.GradientBackgroundColor1 = System.Drawing.Color.Empty;
       this.sourcePanel.GradientBackgroundColor2 = System.Drawing.Color.Empty;
       this.sourcePanel.GradientBackgroundColor3 = System.Drawing.Color.Empty;
@@ -127,7 +127,7 @@ namespace D2P
       this.sourceBotPanel.Enabled = ((bool)(resources.GetObject("sourceBotPanel.Enabled")));
       this.sourceBotPanel.Font = ((System.Drawing.Font)(resources.GetObject("sourceBotPanel.Font")));
       this.sourceBotPanel.ForeColor = System.Drawing.Color.White;
-      this.sourceBotPanel.GradientBackground = ((CommonGUI.EGradientStyle)(0));
+      this.sourceBotPanel.GradientBackground = CommonGUI.EGradientStyle.None;
       this.sourceBotPanel.GradientBackgroundColor1 = System.Drawing.Color.Empty;
       this.sourceBotPanel.GradientBackgroundColor2 = System.Drawing.Color.Empty;
       this.sourceBotPanel.GradientBackgroundColor3 = System.Drawing.Color.Empty;
@@ -164,7 +164,7 @@ namespace D2P
       this.sourceHeaderPanel.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("sourceHeaderPanel.Dock")));
       this.sourceHeaderPanel.Enabled = ((bool)(resources.GetObject("sourceHeaderPanel.Enabled")));
       this.sourceHeaderPanel.Font = ((System.Drawing.Font)(resources.GetObject("sourceHeaderPanel.Font")));
-      this.sourceHeaderPanel.GradientBackground = ((CommonGUI.EGradientStyle)(4));
+      this.sourceHeaderPanel.GradientBackground = CommonGUI.EGradientStyle.Radial;
       this.sourceHeaderPanel.GradientBackgroundColor1 = System.Drawing.Color.FromArgb(((System.Byte)(250)), ((System.Byte)(250)), ((System.Byte)(250)));
       this.sourceHeaderPanel.GradientBackgroundColor2 = System.Drawing.Color.FromArgb(((System.Byte)(196)), ((System.Byte)(201)), ((System.Byte)(205)));
       this.sourceHeaderPanel.GradientBackgroundColor3 = System.Drawing.Color.FromArgb(((System.Byte)(176)), ((System.Byte)(182)), ((System.Byte)(188)));
@@ -301,7 +301,7 @@ namespace D2P
       this.sourceTopPanel.Enabled = ((bool)(resources.GetObject("sourceTopPanel.Enabled")));
       this.sourceTopPanel.Font = ((System.Drawing.Font)(resources.GetObject("sourceTopPanel.Font")));
       this.sourceTopPanel.ForeColor = System.Drawing.Color.White;
-      this.sourceTopPanel.GradientBackground = ((CommonGUI.EGradientStyle)(0));
+      this.sourceTopPanel.GradientBackground = CommonGUI.EGradientStyle.None;
       this.sourceTopPanel.GradientBackgroundColor1 = System.Drawing.Color.FromArgb(((System.Byte)(222)), ((System.Byte)(229)), ((System.Byte)(235)));
       this.sourceTopPanel.GradientBackgroundColor2 = System.Drawing.Color.FromArgb(((System.Byte)(179)), ((System.Byte)(193)), ((System.Byte)(196)));
       this.sourceTopPanel.GradientBackgroundColor3 = System.Drawing.Color.Empty;
