@@ -246,7 +246,7 @@ namespace D2P
             // 
             private bool GetAlertCollection()
             {
-                string companyName = null;
+                string productName = null;
                 string versionString = null;
                 string language = null;
                 string alertURLParm = null;
@@ -262,11 +262,11 @@ namespace D2P
                 attributes = asm.GetCustomAttributes(typeof(AssemblyProductAttribute), false);
                 if (attributes != null)
                 {
-                    companyName = ((AssemblyProductAttribute)attributes[0]).Product;
+                    productName = ((AssemblyProductAttribute)attributes[0]).Product;
                 }
                 else
                 {
-                    companyName = "";
+                    productName = "";
                 }
 
                 // get UI language
@@ -285,7 +285,7 @@ namespace D2P
                     // name>". The parts are inserted without URL escaping.
                     string fmt = @"{0}?ver={1}&language={2}&product={3}";
                     alertURLParm = String.Format(fmt,
-                        alertHomeURL, versionString, language, companyName);
+                        alertHomeURL, versionString, language, productName);
                 }
 
                 if (myKey != null)
