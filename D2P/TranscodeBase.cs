@@ -291,14 +291,14 @@ namespace D2P
 				startTime = DateTime.Now;
 				DateTime	lastProgressNotificationTime = DateTime.Now;
 
-				byte[]	buffer1 = new byte[srcBufferSize];
+				byte[]	buffer = new byte[srcBufferSize];
 
 				while ( this.BytesProcessed < this.TotalSizeInBytes )
 				{
 					int	n = 0;
 					try
 					{
-						n = this.SourceStream.Read(buffer1,0,srcBufferSize);
+						n = this.SourceStream.Read(buffer,0,srcBufferSize);
 					}
 					catch
 					{
@@ -313,7 +313,7 @@ namespace D2P
 						try
 						{
 							// write n bytes in the target stream
-							this.DestinationStream.Write(buffer1,0,n);
+							this.DestinationStream.Write(buffer,0,n);
 						}
 						catch
 						{
