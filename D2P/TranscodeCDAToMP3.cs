@@ -98,10 +98,9 @@ namespace D2P
 		protected override void Process()
 		{
 			// Get the raw bypes of the CDA using CDDA Source object
-            Sony.MediaSoftware.CommonUtils.CDAStream srcStream = new Sony.MediaSoftware.CommonUtils.CDAStream(SourceFilePath);
 			// The CD track stream takes the place of a file stream, and the base class wraps it as
 			// wave data.
-			SourceStream = srcStream;
+			SourceStream = new Sony.MediaSoftware.CommonUtils.CDAStream(SourceFilePath);
 
 			// Now use boss to encode wave, mp3
 			base.Process();

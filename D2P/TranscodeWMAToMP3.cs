@@ -97,8 +97,7 @@ namespace D2P
 		protected override void Process()
 		{
 			// The stream has to be assigned before base.Process, which encodes from SourceStream.
-			WMAStream f = new WMAStream(this.SourceFilePath);
-			SourceStream = f;
+			SourceStream = new WMAStream(this.SourceFilePath);
 
 			base.Process();
 		}
