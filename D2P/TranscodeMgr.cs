@@ -256,9 +256,7 @@ namespace D2P
             String dstFileExt = Path.GetExtension(destPath);
 
             // Find the transcoding class that can encode (i.e. src, dst)
-            Assembly a = Assembly.GetExecutingAssembly();
-            Type[] objs = a.GetTypes();
-            foreach (Type t in objs)
+            foreach (Type t in Assembly.GetExecutingAssembly().GetTypes())
             {
                 // is it a transcode job
                 if (t.GetInterface("ITranscode") != null) 
