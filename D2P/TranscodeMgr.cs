@@ -369,7 +369,6 @@ namespace D2P
                 lock (Items.SyncRoot)
                 {
                     ITranscode tc = Items[idx];
-                    string name = tc.ID;
 
                     // abort if in progress 
                     if (Items[idx].Status == ETranscodeStatus.Inprogress)
@@ -395,7 +394,6 @@ namespace D2P
                 lock (Items.SyncRoot)
                 {
                     ITranscode tc = Items[idx];
-                    string name = tc.ID;
 
                     // abort if in progress 
                     if (Items[idx].Status == ETranscodeStatus.Inprogress)
