@@ -134,7 +134,7 @@ namespace D2P
 
 			// Read a chunk of MP3 file for scanning
 			srcBuffer = new byte[4096];
-			int scanBytes;
+			int result;
 			int bytesProcessed = 0;
 			try
 			{
@@ -150,8 +150,8 @@ namespace D2P
 
 			// At most 2048 of the bytes read are scanned, even though up to 4096 may have been
 			// read.
-			scanBytes = Mp3.Dec2ScanBufferFormat(srcBuffer, Math.Min(bytesProcessed, 2048), mp3wf, 0);
-			if(scanBytes < 0)
+			result = Mp3.Dec2ScanBufferFormat(srcBuffer, Math.Min(bytesProcessed, 2048), mp3wf, 0);
+			if(result < 0)
 			{
 				throw new Exception(String.Format(CommonGUI.ResourceMgr.Main.Localized("MP3 file '{0}' is unreadable."), inputFileName));
 			}
@@ -189,10 +189,10 @@ namespace D2P
 			waveFormat = new Sony.MediaSoftware.CommonUtils.Wave.WaveFormat(mp3wf.wfx.nSamplesPerSec,16,mp3wf.wfx.nChannels);
 
 			// Determine the decode buffer size
-			scanBytes = Mp3.Dec2BufferSize(mp3Ctx, mp3Src, mp3Dst, 1);
+			result = Mp3.Dec2BufferSize(mp3Ctx, mp3Src, mp3Dst, 1);
 
 			// A nonzero result means mp3Dst.cbLength cannot be used to size dstBuffer.
-			if(scanBytes != 0)
+			if(result != 0)
 			{
 				throw new Exception(CommonGUI.ResourceMgr.Main.Localized("Problem creating MP3 decode buffers."));
 			}
@@ -203,8 +203,8 @@ namespace D2P
 			mp3Dst.buf = Marshal.AllocCoTaskMem(dstBuffer.Length);
 
 			// Open the MP3 decoder for decoding
-			scanBytes = Mp3.Dec2Open(mp3Ctx, 0);
-			if(scanBytes != 0)
+			result = Mp3.Dec2Open(mp3Ctx, 0);
+			if(result != 0)
 			{
 				throw new Exception(CommonGUI.ResourceMgr.Main.Localized("Problem opening MP3 for decode."));
 			}
