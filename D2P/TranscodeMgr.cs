@@ -256,9 +256,7 @@ namespace D2P
             String dstFileExt = Path.GetExtension(destPath);
 
             // Find the transcoding class that can encode (i.e. src, dst)
-            Assembly a = Assembly.GetExecutingAssembly();
-            Type[] objs = a.GetTypes();
-            foreach (Type t in objs)
+            foreach (Type t in Assembly.GetExecutingAssembly().GetTypes())
             {
                 // is it a transcode job
                 if (t.GetInterface("ITranscode") != null) 
@@ -371,7 +369,6 @@ namespace D2P
                 lock (Items.SyncRoot)
                 {
                     ITranscode tc = Items[idx];
-                    string name = tc.ID;
 
                     // abort if in progress 
                     if (Items[idx].Status == ETranscodeStatus.Inprogress)
@@ -397,7 +394,6 @@ namespace D2P
                 lock (Items.SyncRoot)
                 {
                     ITranscode tc = Items[idx];
-                    string name = tc.ID;
 
                     // abort if in progress 
                     if (Items[idx].Status == ETranscodeStatus.Inprogress)
