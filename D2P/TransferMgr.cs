@@ -347,14 +347,14 @@ namespace D2P
 		{
 			if (idx > 0) //move to front of queue (through the indexer: RemoveAt would dispose it).
 			{
-				ITransfer tc = (ITransfer)this.Items[idx];
+				ITransfer tc = this.Items[idx];
 				for (int cnt = idx; cnt > 0; cnt--)
 				{
 					this.Items[cnt] = this.Items[cnt-1];
 				}
 				this.Items[0] = tc;
 			}
-			(this.Items[0] as ITransfer).Start();
+			this.Items[0].Start();
 		}
 
 		public bool Promote(int idx)
@@ -363,7 +363,7 @@ namespace D2P
 			{
 				lock (Items.SyncRoot)
 				{
-					ITransfer tc = (ITransfer)this.Items[idx];
+					ITransfer tc = this.Items[idx];
 					string id = tc.ID;
 					if (this.Items[idx].Status == ETransferStatus.Inprogress) //abort if inprogress
 					{
@@ -385,7 +385,7 @@ namespace D2P
 			{
 				lock (Items.SyncRoot)
 				{
-					ITransfer tc = (ITransfer)this.Items[idx];
+					ITransfer tc = this.Items[idx];
 					string id = tc.ID;
 					if (this.Items[idx].Status == ETransferStatus.Inprogress) //abort if inprogress
 					{
