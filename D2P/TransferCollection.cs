@@ -56,8 +56,7 @@ namespace D2P
 			// removal have moved.
 			for ( int i = idx; i < this.List.Count; i++ )
 			{
-				ITransfer o = this[i];
-				this.uniqueIDToIndex[o.ID] = i;
+				this.uniqueIDToIndex[this[i].ID] = i;
 			}
 		}
 
