@@ -164,12 +164,12 @@ namespace D2P
 		{
 			lock (this.SyncRoot) 
 			{ 
-				int id = this.FindByID(uniqueID);
-				if ( id != -1 )
+				int ndx = this.FindByID(uniqueID);
+				if ( ndx != -1 )
 				{
 					// RemoveAt triggers OnRemove and OnRemoveComplete, which update the map and
 					// dispose the item.
-					this.RemoveAt(id);
+					this.RemoveAt(ndx);
 				}
 			}
 		}
