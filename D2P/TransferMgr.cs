@@ -424,7 +424,7 @@ namespace D2P
 		{
 			//Estimate Time Remaining for given transfer item
 			//uses the transfers current Rate and BytesRemaining to estimate the ETR.
-			TimeSpan remaining = TimeSpan.FromTicks(0);
+			TimeSpan remaining = TimeSpan.Zero;
 			int rate = Rate(tc);
 			if (tc.Status == ETransferStatus.Inprogress)
 			{
