@@ -134,9 +134,9 @@ namespace CommonGUI
 				using (StringFormat format = new StringFormat())
 				using (SolidBrush brush = new SolidBrush(Enabled ? ForeColor : Color.FromArgb(128, ForeColor)))
 				{
-					int a = (int)TextAlign;
-					format.Alignment = (a & 0x444) != 0 ? StringAlignment.Far : (a & 0x222) != 0 ? StringAlignment.Center : StringAlignment.Near;
-					format.LineAlignment = a >= 0x100 ? StringAlignment.Far : a >= 0x10 ? StringAlignment.Center : StringAlignment.Near;
+					int bits = (int)TextAlign;
+					format.Alignment = (bits & 0x444) != 0 ? StringAlignment.Far : (bits & 0x222) != 0 ? StringAlignment.Center : StringAlignment.Near;
+					format.LineAlignment = bits >= 0x100 ? StringAlignment.Far : bits >= 0x10 ? StringAlignment.Center : StringAlignment.Near;
 					format.HotkeyPrefix = UseMnemonic ? HotkeyPrefix.Show : HotkeyPrefix.None;
 					if (!wordWrap)
 					{
@@ -153,9 +153,9 @@ namespace CommonGUI
 		/// </summary>
 		internal static Rectangle Align(Size size, Rectangle r, ContentAlignment align)
 		{
-			int a = (int)align;
-			int x = (a & 0x444) != 0 ? r.Right - size.Width : (a & 0x222) != 0 ? r.X + (r.Width - size.Width) / 2 : r.X;
-			int y = a >= 0x100 ? r.Bottom - size.Height : a >= 0x10 ? r.Y + (r.Height - size.Height) / 2 : r.Y;
+			int bits = (int)align;
+			int x = (bits & 0x444) != 0 ? r.Right - size.Width : (bits & 0x222) != 0 ? r.X + (r.Width - size.Width) / 2 : r.X;
+			int y = bits >= 0x100 ? r.Bottom - size.Height : bits >= 0x10 ? r.Y + (r.Height - size.Height) / 2 : r.Y;
 			return new Rectangle(new Point(x, y), size);
 		}
 
