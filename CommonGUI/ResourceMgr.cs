@@ -97,8 +97,7 @@ namespace CommonGUI
 		{
 			try
 			{
-				object o = resourceManager.GetObject(objID);
-				return o;
+				return resourceManager.GetObject(objID);
 			}
 			catch 
 			{
@@ -113,8 +112,7 @@ namespace CommonGUI
 				object o = resourceManager.GetObject(fileName);
 				// A cast failure on a non-image entry is caught and returns null, the same as a
 				// missing entry.
-				Image image = (Image)o;
-				return image;
+				return (Image)o;
 			}
 			catch 
 			{
@@ -127,8 +125,7 @@ namespace CommonGUI
 			try
 			{
 				object o = resourceManager.GetObject(fileName);
-				Icon icon = (Icon)o;
-				return icon;
+				return (Icon)o;
 			}
 			catch 
 			{
