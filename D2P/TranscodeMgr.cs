@@ -436,7 +436,7 @@ namespace D2P
         /// </summary>
         public TimeSpan EstimateTimeRemaining(ITranscode tc)
         {
-            TimeSpan timeSpan = TimeSpan.FromTicks(0);
+            TimeSpan timeSpan = TimeSpan.Zero;
 
             int rate = Rate(tc);
             if (tc.Status == ETranscodeStatus.Inprogress && rate > 0)
